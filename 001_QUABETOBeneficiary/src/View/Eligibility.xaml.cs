@@ -1,0 +1,31 @@
+using QUABETO.Beneficiary.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace QUABETO.Beneficiary.View {
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class Eligibility : ContentPage
+	{
+		public Eligibility ()
+		{
+			InitializeComponent ();
+            EligibilityViewModel vm = new EligibilityViewModel();
+            // Supplies the language commands, IsBusy and visibility flags the XAML binds to.
+            BindingContext = vm;
+        }
+        protected override bool OnBackButtonPressed()
+        {
+            if (Application.Current.Resources.ContainsKey("UserID"))
+            {
+                Application.Current.MainPage = new RootMenuPage("");
+            }
+            else
+            {
+                Application.Current.MainPage = new RootMenuPage("");
+            }
+            // Returning true cancels the default back navigation, so replacing MainPage is the
+            // only effect.
+            return true;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using QUABETO.Beneficiary.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace QUABETO.Beneficiary.View
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LinkAadhar : ContentPage
+    {
+        public LinkAadhar()
+        {
+            InitializeComponent();
+            var viewModel = new LinkAadharViewModel();
+            // XAML bindings for the language taps, spinner and step visibility read this.
+            BindingContext = viewModel;
+        }
+    }
+}

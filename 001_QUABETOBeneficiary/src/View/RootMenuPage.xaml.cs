@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using QUABETO.Beneficiary.View;
+using QUABETO.Beneficiary.ViewModels;
+using QUABETO.Beneficiary.Model;
+
+namespace QUABETO.Beneficiary.View
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class RootMenuPage : MasterDetailPage
+    {
+        public RootMenuPage(string RootPageName = "")
+        {
+            InitializeComponent();
+            MasterPage.ListView.ItemSelected += ListView_ItemSelected;
+            // Any non-empty name leaves Detail unset, so the caller must then assign a detail page
+            // itself.
+            if (string.IsNullOrEmpty(RootPageName))
+            {
+                var page = new NavigationPage(new MainHome());
+                Detail = page;
+            }
+        }    
+
+        void ListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            // Group headers are not selectable items, so only SubMenuViewModel rows pass this
+            // check.
+            var item = e.SelectedItem as SubMenuViewModel;
+            if (item == null)
+                return;
+
+            var subMenu = item.SubMenu;
+            if(subMenu==null)
+                return;
+
+            // Each TypeID opens a new page in a fresh NavigationPage, dropping the previous detail
+            // stack; an unknown TypeID changes nothing but still closes the menu.
+            if(subMenu.TypeID==71){//Home
+                var page = new NavigationPage(new MainHome());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 11) {// Member Search
+                var page = new NavigationPage(new MemberSearch());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 12) {// Member Download
+                var page = new NavigationPage(new MHRDownload());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 13) {// Eligibility
+                var page = new NavigationPage(new Eligibility());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 14) {// Enroll
+                var page = new NavigationPage(new Enroll());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 15) {// Link Aadhaar
+                var page = new NavigationPage(new LinkAadhar());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 22) {// Grade Legend
+                var page = new NavigationPage(new GradeLegend());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 23) {// Single Speciality Hospital
+                var page = new NavigationPage(new SingleSpeciality());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 24) {// Multi-Speciality Hospital
+                var page = new NavigationPage(new MultipleSpeciality());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 25) {// Diagnostic Centers
+                var page = new NavigationPage(new DiagnosticCenters());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 31) {// iCentre
+                var page = new NavigationPage(new ContactIC());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 32) {// District Programme Officers
+                var page = new NavigationPage(new ContactDPO());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 33) {// District Collectors
+                var page = new NavigationPage(new ContactDcList());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 34) {// District Medical Officers
+                var page = new NavigationPage(new ContactDMO());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 35) {// District Vigilance Officers
+                var page = new NavigationPage(new ContactDVO());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 72) {// Logout    
+                // Stored login rows are deleted before the UserID resource is removed, so nothing
+                // still holds the logged-in user when the new root page is built.
+                LoginData objData = new LoginData();
+                objData.DeleteAllItem();                
+                // The key is checked first because Remove is only needed when a user was set.
+                if (Application.Current.Resources.ContainsKey("UserID"))
+                {
+                    Application.Current.Resources.Remove("UserID");                    
+                }                
+                // Logout replaces the whole root page rather than the detail, so the menu is
+                // rebuilt and the Home page is shown again with no stored login.
+                Application.Current.MainPage = new RootMenuPage("");                
+            }
+
+            if (subMenu.TypeID == 41) {// User Profile
+                var page = new NavigationPage(new UserProfile());
+                Detail = page;
+            }
+            if (subMenu.TypeID == 42) {// Change Password
+                var page = new NavigationPage(new ChangePassword());
+                Detail = page;
+            }
+
+            // Closing the drawer and clearing the selection lets the same entry be tapped again
+            // and raise ItemSelected; clearing it raises the event once more with null, which the
+            // check above ignores.
+            IsPresented = false;
+            MasterPage.ListView.SelectedItem = null;
+        }
+	}
+}

@@ -1,0 +1,150 @@
+using QUABETO.Beneficiary.Model;
+using QUABETO.MOBILE_COMMON;
+using System;
+using System.ComponentModel;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Xamarin.Forms;
+using System.Collections.ObjectModel;
+
+namespace QUABETO.Beneficiary.ViewModels
+{
+    class ContactDMOViewModel : INotifyPropertyChanged
+    {
+        #region Callback
+        public Action DisplayNoInternetExcepitonPrompt;
+        public Action DisplayNetworkTimeoutExceptionPrompt;
+        public Action DisplayExceptionPrompt;
+        public Action DisplaySearchEmptyPrompt;
+        public Action DisplaySearchLengthPrompt;
+        public Action DisplayNoDataPrompt;
+        #endregion
+        ObservableCollection<ContactBo> items;
+
+        public ObservableCollection<ContactBo> Items
+        {
+            get { return items; }
+            set { items = value; }
+        }
+
+        private string _search;
+        public string Search
+        {
+            get { return _search; }
+            set { _search = value; PropertyChanged(this, new PropertyChangedEventArgs("Search")); }
+        }
+
+        bool _isBusy;
+        public bool IsBusy {
+            get { return _isBusy; }
+            set { _isBusy = value; PropertyChanged(this, new PropertyChangedEventArgs("IsBusy")); }
+        }
+
+
+        public ICommand SubmitCommand { get; protected set; }
+        public event PropertyChangedEventHandler PropertyChanged = delegate { };
+
+        public ContactDMOViewModel()
+        {
+            items = new ObservableCollection<ContactBo>();
+            Items = new ObservableCollection<ContactBo>();
+            GetMemberData("");
+            SubmitCommand = new Command(OnSubmit);
+        }
+
+        public void OnSubmit()
+        {
+            Helper objHelper = new Helper();
+            if (string.IsNullOrEmpty(_search))
+            {
+                DisplaySearchEmptyPrompt();
+                return;
+            }
+
+            if (!string.IsNullOrEmpty(_search) && _search.Trim().Length > 0 && _search.Trim().Length < 3)
+            {
+                DisplaySearchLengthPrompt();
+                return;
+            }
+            GetMemberData(_search);
+
+        }
+
+        private void GetMemberData(string _search)
+        {
+            IsBusy = true;
+            Task.Run(async () =>
+            {
+                try
+                {
+                    Items.Clear();
+                    var objMembSearch = await new ContactModel().GetDMO(_search);
+
+                    Device.BeginInvokeOnMainThread(() => {
+                        if (objMembSearch != null)
+                        {
+
+                                if (objMembSearch.Count > 0)
+                                {
+                                    foreach (ContactBo item in objMembSearch)
+                                    {
+                                        
+                                            Items.Add(item);
+                                       
+                                        
+                                    }
+                                }
+                                else
+                                {
+                                    Device.BeginInvokeOnMainThread(() => {
+                                        DisplayNoDataPrompt();
+                                    });
+                                }
+                            
+                        }
+                        
+                        else
+                        {
+                            Device.BeginInvokeOnMainThread(() => {
+                                DisplayNoDataPrompt();
+                            });
+
+                        }
+                        IsBusy = false;
+                    });
+                }
+                catch (NoInternetExcepiton ex)
+                {
+                    IsBusy = false;
+
+                    Device.BeginInvokeOnMainThread(() => {
+
+                        DisplayNoInternetExcepitonPrompt();
+
+                    });
+                }
+                catch (NetworkTimeoutException ex)
+                {
+                    IsBusy = false;
+                    Device.BeginInvokeOnMainThread(() => {
+
+                        DisplayNetworkTimeoutExceptionPrompt();
+
+                    });
+                }
+                catch (Exception ex)
+                {
+                    IsBusy = false;
+                    Device.BeginInvokeOnMainThread(() => {
+
+                        DisplayExceptionPrompt();
+
+                    });
+                }
+
+            });
+
+        }
+
+    }
+}

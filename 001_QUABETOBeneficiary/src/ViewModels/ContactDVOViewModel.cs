@@ -1,0 +1,158 @@
+using System;
+using System.ComponentModel;
+using Xamarin.Forms;
+using QUABETO.MOBILE_COMMON;
+using System.Collections.ObjectModel;
+using System.Windows.Input;
+using QUABETO.Beneficiary.Model;
+using System.Threading.Tasks;
+using Plugin.Messaging;
+using QUABETO.Beneficiary.Infrastructure;
+
+namespace QUABETO.Beneficiary.ViewModels
+{
+    /// <summary>
+    /// Lists contact persons returned by ContactModel.GetDVO. The page must assign every Display
+    /// prompt action, because they are invoked directly.
+    /// </summary>
+    class ContactDVOViewModel : INotifyPropertyChanged
+    {
+        
+        public Action DisplayNoInternetExcepitonPrompt;
+        public Action DisplayNetworkTimeoutExceptionPrompt;
+        public Action DisplayExceptionPrompt;
+        public Action DisplaySearchEmptyPrompt;
+        public Action DisplaySearchLengthPrompt;
+        public Action DisplayNoDataPrompt;
+
+        ObservableCollection<ContactBo> items;
+        public ObservableCollection<ContactBo> Items
+        {
+            get { return items; }
+            set { items = value; }
+        }
+        private string _search = null;
+        public string Search
+        {
+            get
+            {
+                return _search;
+            }
+            set
+            {
+                _search = value;
+                PropertyChanged(this, new PropertyChangedEventArgs("Search"));
+            }
+        }
+        private bool _isBusy = false;
+        public bool IsBusy
+        {
+            get
+            {
+                return _isBusy;
+            }
+            set
+            {
+                _isBusy = value;
+                PropertyChanged(this, new PropertyChangedEventArgs("IsBusy"));
+            }
+        }
+        public ICommand SubmitCommand { get; protected set; }
+        /// <summary>
+        /// The event starts with an empty handler, so the setters can raise it without checking for
+        /// null.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged = delegate { };
+        public ContactDVOViewModel()
+        {
+            items = new ObservableCollection<ContactBo>();
+            Items = new ObservableCollection<ContactBo>();
+            // Loads once with an empty term when the page is created. This call skips the empty
+            // and length checks in OnSubmit.
+            GetMemberData("");
+            SubmitCommand = new Xamarin.Forms.Command(OnSubmit);
+        }
+        public void OnSubmit()
+        {
+            Model.Helper obj = new Helper();
+            // A null or empty term shows a prompt and sends no request.
+            if (string.IsNullOrEmpty(_search))
+            {
+                DisplaySearchEmptyPrompt();
+                return;
+            }
+
+            // A trimmed length of 1 or 2 is refused: " ab " trims to 2 and is rejected, while
+            // "abc" passes. A term of only spaces trims to 0, passes both checks and is sent
+            // untrimmed.
+            if (!string.IsNullOrEmpty(_search) && _search.Trim().Length > 0
+                && _search.Trim().Length < 3)
+            {
+                DisplaySearchLengthPrompt();
+                return;
+            }
+
+            GetMemberData(_search);
+        }
+
+        private void GetMemberData(string _search)
+        {
+            IsBusy = true;
+            // The request runs on a worker thread. IsBusy stays true until the main-thread
+            // callback or a catch block clears it.
+            Task.Run(async () => {
+                try
+                {
+                    Items.Clear();
+                    ContactModel cont = new ContactModel();
+                    var _searchResult = await cont.GetDVO(_search);
+                    var objMembSearch = _searchResult;
+                    // Items is bound to the list view, so it is filled on the main thread.
+                    Device.BeginInvokeOnMainThread(() => 
+                    {
+                        if (objMembSearch != null && objMembSearch.Count > 0)
+                        {
+                            foreach (ContactBo bo in objMembSearch)
+                            {
+                                Items.Add(bo);
+
+                            }
+                        }
+                        else
+                        {
+                            Device.BeginInvokeOnMainThread(() =>
+                            {
+                                DisplayNoDataPrompt();
+                            });
+                        }
+                        IsBusy = false;
+                    });
+                }
+                catch (NoInternetExcepiton netEx)
+                {
+                    IsBusy = false;
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        DisplayNoInternetExcepitonPrompt();
+                    });
+                }
+                catch (NetworkTimeoutException ex)
+                {
+                    IsBusy = false;
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        DisplayNetworkTimeoutExceptionPrompt();
+                    });
+                }
+                catch (Exception ex)
+                {
+                    IsBusy = false;
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        DisplayExceptionPrompt();
+                    });
+                }
+            });
+        }
+    }
+}
