@@ -1,5 +1,4 @@
 using System;
-using QUABETO.IO.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Threading.Tasks;

@@ -1,8 +1,5 @@
-using FFImageLoading;
 using System;
 using System.Threading.Tasks;
-using QUABETO.MOBILE.ConstantUsed;
-using QUABETO.MOBILE.WSHelper;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

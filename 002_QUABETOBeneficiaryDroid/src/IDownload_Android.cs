@@ -8,13 +8,12 @@ using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
-using Android.Views;
 using Android.Widget;
-using Java.Util;
 using QUABETO.Beneficiary.Droid;
 using QUABETO.Beneficiary;
 using Java.IO;
 
+[assembly: Xamarin.Forms.Dependency(typeof(IDownload_Android))]
 namespace QUABETO.Beneficiary.Droid
 {
     /// <summary>

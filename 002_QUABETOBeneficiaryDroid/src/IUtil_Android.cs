@@ -12,6 +12,7 @@ using Android.App;
 using Android.Support.V4.App;
 using System.Linq;
 
+[assembly: Xamarin.Forms.Dependency(typeof(IUtil_Android))]
 namespace QUABETO.Beneficiary.Droid
 {
     /// <summary>

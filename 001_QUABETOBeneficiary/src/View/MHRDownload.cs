@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using QUABETO.Beneficiary.ViewModels;
-using QUABETO.BaseFonts;
 using Xamarin.Forms.Xaml;
 
 namespace QUABETO.Beneficiary.View

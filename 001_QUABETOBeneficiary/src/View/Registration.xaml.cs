@@ -2,8 +2,6 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 using QUABETO.Beneficiary.Model;
-using QUABETO.MOBILE_CMN;
-using TN_COMMON;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,3 @@
-using QUABETO.Beneficiary.Interface;
-using QUABETO.Beneficiary.Services.Common;
 using QUABETO.Beneficiary.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ViewModel;
 using QUABETO.Beneficiary.ViewModels;
 
 namespace QUABETO.Beneficiary.View

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using QUABETO.Beneficiary.Model;
 using System.Threading.Tasks;
 using Plugin.Messaging;
-using QUABETO.Beneficiary.Infrastructure;
 
 namespace QUABETO.Beneficiary.ViewModels
 {

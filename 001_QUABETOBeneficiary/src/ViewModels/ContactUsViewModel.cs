@@ -5,7 +5,6 @@ using QUABETO.Beneficiary.Model;
 using System.ComponentModel;
 using Xamarin.Forms;
 using System.Runtime.CompilerServices;
-using QUABETO.Beneficiary.Infrastructure;
 namespace QUABETO.Beneficiary.ViewModels
 {
     /// <summary>

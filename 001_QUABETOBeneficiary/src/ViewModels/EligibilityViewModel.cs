@@ -6,7 +6,6 @@ using QUABETO.Beneficiary.Model;
 using Plugin.Connectivity;
 using Plugin.Connectivity.Abstractions;
 using Plugin.Messaging;
-using QUABETO.Beneficiary.AfterLogin;
 
 
 namespace QUABETO.Beneficiary.ViewModels

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Input;
-using QUABETO.Beneficiary.AfterLogin;
 using QUABETO.Beneficiary.Model;
 using QUABETO.MOBILE_COMMON;
 using Xamarin.Forms;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Input;
 using Xamarin.Forms;
 using System.Threading.Tasks;
-using QUABETO.Beneficiary.AfterLogin;
 using QUABETO.Beneficiary.Model;
 
 namespace QUABETO.Beneficiary.ViewModels

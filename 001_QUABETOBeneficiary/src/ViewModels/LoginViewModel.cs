@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Plugin.Connectivity;
 using QUABETO.Beneficiary.View;
 using Xamarin.Forms;
-using QUABETO.Beneficiary.AfterLogin;
 using QUABETO.Beneficiary.Model;
 
 namespace QUABETO.Beneficiary.ViewModels

@@ -638,6 +638,293 @@ namespace QUABETO.Beneficiary.ViewModels
         }
     }
 
+    #region "Member Search View Model"
+
+    /// <summary>
+    /// Searches a member by URN, ration card or mobile number and shows the primary member, the
+    /// dependents, the pre-authorisations and the claims, one section at a time.
+    /// </summary>
+    class MemberSearchViewModel : INotifyPropertyChanged
+    {
+        #region "Constructor"
+
+        public MemberSearchViewModel(INavigation navigation)
+        {
+            Navigation = navigation;
+            mainItems = new ObservableCollection<MemberSearchBO>();
+            Items = new ObservableCollection<MemberSearchBO>();
+            preauthItems = new ObservableCollection<MemberSearchPreauthBO>();
+            claimsItems = new ObservableCollection<MemberSearchClaimsBO>();
+
+            SubmitCommand = new Command(OnSubmit);
+            MemberCommand = new Command(() => ShowSection(mainItems.Count, true, false, false, false));
+            DependentCommand = new Command(() => ShowSection(Items.Count, false, true, false, false));
+            PreauthCommand = new Command(() => ShowSection(preauthItems.Count, false, false, true, false));
+            ClaimsCommand = new Command(() => ShowSection(claimsItems.Count, false, false, false, true));
+        }
+
+        #endregion "Constructor"
+
+        #region "Event and Property Changed"
+
+        public event PropertyChangedEventHandler PropertyChanged = delegate { };
+
+        public Action DisplayNoInternetExcepitonPrompt;
+
+        public Action DisplayNetworkTimeoutExceptionPrompt;
+
+        public Action DisplayExceptionPrompt;
+
+        public Action DisplaySearchEmptyPrompt;
+
+        public Action DisplayUrnLengthPrompt;
+
+        public Action DisplayUrnNumericPrompt;
+
+        public Action DisplayMobileNoLengthPrompt;
+
+        public Action DisplayMobileNoNumericPrompt;
+
+        public Action DisplayUrnNotFound;
+
+        public Action DisplayNoDataPrompt;
+
+        #endregion "Event and Property Changed"
+
+        #region "Declaration"
+
+        private string _urn;
+        private string _rationCard;
+        private string _mobileNo;
+        private bool _isBusy;
+        private bool _isHeaderVisible;
+        private bool _isMainVisible;
+        private bool _isDependentVisible;
+        private bool _isPreauthVisible;
+        private bool _isClaimsVisible;
+
+        #endregion "Declaration"
+
+        #region "Property"
+
+        public INavigation Navigation { get; set; }
+
+        public ObservableCollection<MemberSearchBO> mainItems { get; set; }
+
+        public ObservableCollection<MemberSearchBO> Items { get; set; }
+
+        public ObservableCollection<MemberSearchPreauthBO> preauthItems { get; set; }
+
+        public ObservableCollection<MemberSearchClaimsBO> claimsItems { get; set; }
+
+        public string URN
+        {
+            get { return _urn; }
+            set { _urn = value; PropertyChanged(this, new PropertyChangedEventArgs("URN")); }
+        }
+
+        public string RationCard
+        {
+            get { return _rationCard; }
+            set { _rationCard = value; PropertyChanged(this, new PropertyChangedEventArgs("RationCard")); }
+        }
+
+        public string MobileNo
+        {
+            get { return _mobileNo; }
+            set { _mobileNo = value; PropertyChanged(this, new PropertyChangedEventArgs("MobileNo")); }
+        }
+
+        public bool IsBusy
+        {
+            get { return _isBusy; }
+            set { _isBusy = value; PropertyChanged(this, new PropertyChangedEventArgs("IsBusy")); }
+        }
+
+        public bool IsHeaderVisible
+        {
+            get { return _isHeaderVisible; }
+            set { _isHeaderVisible = value; PropertyChanged(this, new PropertyChangedEventArgs("IsHeaderVisible")); }
+        }
+
+        public bool IsMainVisible
+        {
+            get { return _isMainVisible; }
+            set { _isMainVisible = value; PropertyChanged(this, new PropertyChangedEventArgs("IsMainVisible")); }
+        }
+
+        public bool IsDependentVisible
+        {
+            get { return _isDependentVisible; }
+            set { _isDependentVisible = value; PropertyChanged(this, new PropertyChangedEventArgs("IsDependentVisible")); }
+        }
+
+        public bool IsPreauthVisible
+        {
+            get { return _isPreauthVisible; }
+            set { _isPreauthVisible = value; PropertyChanged(this, new PropertyChangedEventArgs("IsPreauthVisible")); }
+        }
+
+        public bool IsClaimsVisible
+        {
+            get { return _isClaimsVisible; }
+            set { _isClaimsVisible = value; PropertyChanged(this, new PropertyChangedEventArgs("IsClaimsVisible")); }
+        }
+
+        public ICommand SubmitCommand { get; protected set; }
+
+        public ICommand MemberCommand { get; protected set; }
+
+        public ICommand DependentCommand { get; protected set; }
+
+        public ICommand PreauthCommand { get; protected set; }
+
+        public ICommand ClaimsCommand { get; protected set; }
+
+        #endregion "Property"
+
+        #region "Function"
+
+        public void OnSubmit()
+        {
+            Helper Hlpr = new Helper();
+
+            if (string.IsNullOrEmpty(_urn) && string.IsNullOrEmpty(_rationCard) && string.IsNullOrEmpty(_mobileNo))
+            {
+                DisplaySearchEmptyPrompt();
+                return;
+            }
+            if (!string.IsNullOrEmpty(_urn))
+            {
+                if (_urn.Trim().Length != 22)
+                {
+                    DisplayUrnLengthPrompt();
+                    return;
+                }
+                if (!Hlpr.IsNumeric(_urn.Trim()))
+                {
+                    DisplayUrnNumericPrompt();
+                    return;
+                }
+            }
+            if (!string.IsNullOrEmpty(_mobileNo))
+            {
+                if (_mobileNo.Trim().Length != 10)
+                {
+                    DisplayMobileNoLengthPrompt();
+                    return;
+                }
+                if (!Hlpr.IsNumeric(_mobileNo.Trim()))
+                {
+                    DisplayMobileNoNumericPrompt();
+                    return;
+                }
+            }
+            this.GetMemberData();
+        }
+
+        /// <summary>
+        /// Shows one section alone; a section with no rows shows the no-data prompt instead.
+        /// </summary>
+        private void ShowSection(int count, bool main, bool dependent, bool preauth, bool claims)
+        {
+            if (count == 0)
+            {
+                DisplayNoDataPrompt();
+                return;
+            }
+            IsMainVisible = main;
+            IsDependentVisible = dependent;
+            IsPreauthVisible = preauth;
+            IsClaimsVisible = claims;
+        }
+
+        private void GetMemberData()
+        {
+            IsBusy = true;
+            IsHeaderVisible = false;
+            mainItems.Clear();
+            Items.Clear();
+            preauthItems.Clear();
+            claimsItems.Clear();
+            IsMainVisible = IsDependentVisible = IsPreauthVisible = IsClaimsVisible = false;
+            string urn = _urn, card = _rationCard, mobile = _mobileNo;
+            Task.Run(async () =>
+            {
+                try
+                {
+                    MemberSearchModel objModel = new MemberSearchModel();
+                    List<MemberSearchBO> members = await objModel.GetMemberDetails(urn, card, mobile);
+                    if (members == null || members.Count == 0)
+                    {
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            IsBusy = false;
+                            DisplayUrnNotFound();
+                        });
+                        return;
+                    }
+                    MemberSearchBO primary = members.FirstOrDefault(m => m.ISPRIMARY == "Y") ?? members[0];
+                    List<MemberSearchBsiBO> bsi = await objModel.getSearchBsiDetails(primary.URN, primary.IdCardNo);
+                    if (bsi != null && bsi.Count > 0)
+                    {
+                        decimal sumInsured, approved;
+                        decimal.TryParse(bsi[0].SumInsuredAmt, out sumInsured);
+                        decimal.TryParse(bsi[0].ApprovedAmt, out approved);
+                        primary.RemSumInsured = (sumInsured - approved).ToString();
+                    }
+                    List<MemberSearchPreauthBO> preauths = await objModel.GetPreauthDetails(primary.URN, primary.IdCardNo);
+                    List<MemberSearchClaimsBO> claims = await objModel.GetClaimsDetails(primary.URN, primary.IdCardNo);
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        foreach (MemberSearchBO member in members)
+                        {
+                            if (member == primary)
+                                mainItems.Add(member);
+                            else
+                                Items.Add(member);
+                        }
+                        foreach (MemberSearchPreauthBO preauth in preauths ?? new List<MemberSearchPreauthBO>())
+                            preauthItems.Add(preauth);
+                        foreach (MemberSearchClaimsBO claim in claims ?? new List<MemberSearchClaimsBO>())
+                            claimsItems.Add(claim);
+                        IsHeaderVisible = true;
+                        ShowSection(mainItems.Count, true, false, false, false);
+                        IsBusy = false;
+                    });
+                }
+                catch (NoInternetExcepiton)
+                {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        IsBusy = false;
+                        DisplayNoInternetExcepitonPrompt();
+                    });
+                }
+                catch (NetworkTimeoutException)
+                {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        IsBusy = false;
+                        DisplayNetworkTimeoutExceptionPrompt();
+                    });
+                }
+                catch (Exception)
+                {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        IsBusy = false;
+                        DisplayExceptionPrompt();
+                    });
+                }
+            });
+        }
+
+        #endregion "Function"
+    }
+
+    #endregion "Member Search View Model"
+
     #region "Multiple Speciality View Model"
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using QUABETO.Beneficiary.Model;
-using QUABETO.Beneficiary.Pages;
 using System.Threading.Tasks;
 
 namespace QUABETO.Beneficiary.ViewModels
