@@ -24,6 +24,7 @@ namespace Xamarin.Forms
         public static void Init(Android.Content.Context activity, Android.OS.Bundle bundle)
         {
             Context = activity;
+            Platform.Android.AndroidPlatformServices.MainThread = System.Threading.Thread.CurrentThread;
             if (IsInitialized)
                 return;
             Device.PlatformServices = new Platform.Android.AndroidPlatformServices();
@@ -57,11 +58,12 @@ namespace Xamarin.Forms.Platform.Android
     /// </summary>
     public class AndroidPlatformServices : IPlatformServices
     {
-        readonly Thread mainThread = Thread.CurrentThread;
+        /// <summary>The thread of the activity that last called Forms.Init.</summary>
+        public static Thread MainThread { get; set; }
 
         public static BlockingCollection<Action> MainQueue { get; } = new BlockingCollection<Action>();
 
-        public bool IsInvokeRequired => Thread.CurrentThread != mainThread;
+        public bool IsInvokeRequired => Thread.CurrentThread != MainThread;
 
         public string RuntimePlatform => Device.Android;
 

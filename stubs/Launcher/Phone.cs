@@ -29,6 +29,7 @@ namespace Launcher
         readonly List<Page> shown = new List<Page>();
         readonly ConcurrentQueue<AlertArguments> alerts = new ConcurrentQueue<AlertArguments>();
         static int requestsInFlight;
+        int baseline;
         static string serverHost;
 
         public Activity Activity { get; private set; }
@@ -47,6 +48,8 @@ namespace Launcher
             Android.OS.Process.Killed += () => Closed = true;
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, alert) => alerts.Enqueue(alert));
 
+            // Pool threads already busy before the app starts (the host's own) are not the app's work.
+            baseline = BusyWorkers();
             Type type = FindMainLauncher();
             Activity = (Activity)Activator.CreateInstance(type);
             Activity.PerformCreate(null);
@@ -75,7 +78,6 @@ namespace Launcher
         /// </summary>
         public void RunUntilIdle(int limitMs = 30000)
         {
-            int baseline = Thread.CurrentThread.IsThreadPoolThread ? 1 : 0;
             var clock = Stopwatch.StartNew();
             TimeSpan quietSince = clock.Elapsed;
             while (!Closed && clock.ElapsedMilliseconds < limitMs)
