@@ -19,14 +19,20 @@ namespace Beneficiary.Tests
             Assert.Contains("Salient Features", device.Screen);
         }
 
+        /// <summary>The tiles that Index and MainHome share, with the page each opens.</summary>
+        public static TheoryData<string, Type> SharedTiles => new TheoryData<string, Type>
+        {
+            { "eligibility.png", typeof(Eligibility) },
+            { "Enrollment.png", typeof(Enroll) },
+            { "MHR.png", typeof(MHRDownload) },
+            { "membersearch.png", typeof(MemberSearch) },
+            { "contactus.png", typeof(ContactUs) },
+            { "salient.png", typeof(SalientFeatures) },
+        };
+
         [Theory]
+        [MemberData(nameof(SharedTiles))]
         [InlineData("register.png", typeof(NewUser))]
-        [InlineData("eligibility.png", typeof(Eligibility))]
-        [InlineData("Enrollment.png", typeof(Enroll))]
-        [InlineData("MHR.png", typeof(MHRDownload))]
-        [InlineData("membersearch.png", typeof(MemberSearch))]
-        [InlineData("contactus.png", typeof(ContactUs))]
-        [InlineData("salient.png", typeof(SalientFeatures))]
         [InlineData("login.png", typeof(MainHome))]
         public void Landing_tiles_open_their_pages(string tile, Type page)
         {
@@ -48,12 +54,7 @@ namespace Beneficiary.Tests
         }
 
         [Theory]
-        [InlineData("eligibility.png", typeof(Eligibility))]
-        [InlineData("Enrollment.png", typeof(Enroll))]
-        [InlineData("MHR.png", typeof(MHRDownload))]
-        [InlineData("membersearch.png", typeof(MemberSearch))]
-        [InlineData("contactus.png", typeof(ContactUs))]
-        [InlineData("salient.png", typeof(SalientFeatures))]
+        [MemberData(nameof(SharedTiles))]
         public void Home_tiles_open_the_pages_of_the_landing_tiles(string tile, Type page)
         {
             var device = new TestDevice();

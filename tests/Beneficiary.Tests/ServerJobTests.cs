@@ -135,23 +135,19 @@ namespace Beneficiary.Tests
         }
 
         [Theory]
-        [InlineData("SingleSpeciality", "Chennai Eye Care Hospital", "Madurai Kidney Centre")]
-        [InlineData("MultipleSpeciality", "Kovai Medical Centre", "Madurai Meenakshi Hospital")]
-        public void Hospital_lists_show_all_and_narrow_by_a_search_of_three_letters(string page, string kept, string dropped)
+        [InlineData("SingleSpeciality")]
+        [InlineData("MultipleSpeciality")]
+        public void Hospital_lists_refuse_a_search_shorter_than_three_letters(string page)
         {
             var device = new TestDevice();
             device.Do("open " + page);
-            Assert.Contains(kept, device.Screen);
-            Assert.Contains(dropped, device.Screen);
+            string full = device.Screen;
 
-            device.Type("Search", kept.Substring(0, 2));
+            device.Type("Search", "Ma");
             device.Tap("(Search)");
+
             Assert.Equal("Please enter minimum 3 letters to search", device.Alert());
-
-            device.Type("Search", kept.Substring(0, 4).ToLower());
-            device.Tap("(Search)");
-            Assert.Contains(kept, device.Screen);
-            Assert.DoesNotContain(dropped, device.Screen);
+            Assert.Equal(full.Replace("<Search> ", "<Search> Ma"), device.Screen);
         }
 
         [Fact]
@@ -175,13 +171,15 @@ namespace Beneficiary.Tests
         }
 
         [Theory]
+        [InlineData("SingleSpeciality", "Chennai Eye Care Hospital", "Madurai Kidney Centre", "chen")]
+        [InlineData("MultipleSpeciality", "Kovai Medical Centre", "Madurai Meenakshi Hospital", "Kovai")]
         [InlineData("ContactIC", "S. Meena", "R. Anand", "Rajaji")]
         [InlineData("ContactDPO", "Dr. M. Sathish", "Dr. P. Latha", "salem")]
         [InlineData("ContactDcList", "N. Kumar", "T. Arul", "COIMBATORE")]
         [InlineData("ContactDMO", "Dr. B. Vasuki", "Dr. C. Ganesh", "Vasuki")]
         [InlineData("ContactDVO", "J. Mohan", "L. Priya", "9444000501")]
         [InlineData("SampleGrid", "Dr. V. Ramesh", "Dr. M. Sathish", "chennai")]
-        public void Contact_lists_come_from_the_directory_and_narrow_by_search(string page, string kept, string dropped, string search)
+        public void Lists_come_from_the_directory_whole_and_narrow_by_search(string page, string kept, string dropped, string search)
         {
             var device = new TestDevice();
             device.Do("open " + page);
