@@ -43,11 +43,8 @@ namespace Xamarin.Forms.Platform.Android
 
         public static int ToolbarResource { get; set; }
 
-        public Application Application { get; private set; }
-
         protected void LoadApplication(Application application)
         {
-            Application = application;
             Application.Current = application;
         }
     }

@@ -32,8 +32,6 @@ namespace Launcher
         int baseline;
         static string serverHost;
 
-        public Activity Activity { get; private set; }
-
         public bool Closed { get; private set; }
 
         public void Start()
@@ -51,8 +49,8 @@ namespace Launcher
             // Pool threads already busy before the app starts (the host's own) are not the app's work.
             baseline = BusyWorkers();
             Type type = FindMainLauncher();
-            Activity = (Activity)Activator.CreateInstance(type);
-            Activity.PerformCreate(null);
+            var activity = (Activity)Activator.CreateInstance(type);
+            activity.PerformCreate(null);
             RunUntilIdle();
         }
 
@@ -297,7 +295,6 @@ namespace Launcher
         {
             if (list.ItemsSource == null)
                 return;
-            string pad = new string(' ', depth * 2);
             foreach (object entry in list.ItemsSource.Cast<object>().ToList())
             {
                 if (list.IsGroupingEnabled)
