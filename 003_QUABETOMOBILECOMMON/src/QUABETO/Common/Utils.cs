@@ -24,10 +24,12 @@ namespace QUABETO.Common
             byte[] keyByte = encoding.GetBytes(key);
             byte[] messageBytes = encoding.GetBytes(message);
 
-            System.Security.Cryptography.HMACSHA256 hmacsha256 = new System.Security.Cryptography.HMACSHA256(keyByte);
-            // The 32-byte hash becomes 64 lowercase hex characters; "AB-01-..." from BitConverter
-            // ends up as "ab01...".
-            return BitConverter.ToString(hmacsha256.ComputeHash(messageBytes)).Replace("-", "").ToLower();
+            using (System.Security.Cryptography.HMACSHA256 hmacsha256 = new System.Security.Cryptography.HMACSHA256(keyByte))
+            {
+                // The 32-byte hash becomes 64 lowercase hex characters; "AB-01-..." from BitConverter
+                // ends up as "ab01...".
+                return BitConverter.ToString(hmacsha256.ComputeHash(messageBytes)).Replace("-", "").ToLower();
+            }
 
         }
     }
