@@ -69,7 +69,7 @@ namespace QUABETO.Beneficiary.Droid
                     httpClient.Timeout = TimeSpan.FromSeconds(objUtils.PostTimeOut);
 
                     // Only headers are awaited here; the body is streamed into the file below.
-                    response = httpClient.SendAsync(httpRequestMessage, HttpCompletionOption.ResponseHeadersRead).Result;
+                    response = await httpClient.SendAsync(httpRequestMessage, HttpCompletionOption.ResponseHeadersRead);
                     // These statuses are turned into exceptions so that the caller sees them in
                     // flags[1], not as a plain failure.
                     if (response.StatusCode == System.Net.HttpStatusCode.ServiceUnavailable || response.StatusCode == System.Net.HttpStatusCode.Gone || response.StatusCode == System.Net.HttpStatusCode.InternalServerError || response.StatusCode == System.Net.HttpStatusCode.RequestTimeout)
@@ -80,8 +80,9 @@ namespace QUABETO.Beneficiary.Droid
                     {
                         string FolderPath = GetFolderPath();
 
-                        // FileMode.Create truncates any file of the same name.
-                        fstream = new FileStream(FolderPath + "/" + FileName, FileMode.Create, FileAccess.Write, FileShare.None);
+                        // FileMode.Create truncates any file of the same name. The name takes the
+                        // same extension rule as CheckFileExists.
+                        fstream = new FileStream(FilePath(FileName), FileMode.Create, FileAccess.Write, FileShare.None);
                         await response.Content.CopyToAsync(fstream);
                         fstream.Close();
 
@@ -96,6 +97,10 @@ namespace QUABETO.Beneficiary.Droid
                 {
                     string errorMessage = ex.ToString();
                     flags[1] = true;
+                    // A body cut off while copying leaves no partial file to be reused later.
+                    if (fstream != null)
+                        fstream.Dispose();
+                    DeleteFileIfExist(FileName);
                 }
                 finally
                 {
@@ -169,6 +174,19 @@ namespace QUABETO.Beneficiary.Droid
         }
 
         /// <summary>
+        /// The path of a file in the folder, with ".jpg" appended to names without a .jpg, .png,
+        /// .pdf or .jpeg substring, as CheckFileExists and DeleteFileIfExist look it up.
+        /// </summary>
+        string FilePath(string FileName)
+        {
+            if (FileName.ToLower().Contains(".jpg") || FileName.ToLower().Contains(".png") || FileName.ToLower().Contains(".pdf") || FileName.ToLower().Contains(".jpeg"))
+            {
+                return GetFolderPath() + "/" + FileName;
+            }
+            return GetFolderPath() + "/" + FileName + ".jpg";
+        }
+
+        /// <summary>
         /// Creates the folder when it is missing. A failure is ignored, and the path is returned
         /// anyway.
         /// </summary>
@@ -196,7 +214,7 @@ namespace QUABETO.Beneficiary.Droid
         public async Task<bool> OpenFile(string fileName)
         {
             var status = false;
-            string FolderPath = GetFolderPath() + "/" + fileName;
+            string FolderPath = FilePath(fileName);
             if (!CheckFileExists(fileName))
             {
                 return status;

@@ -47,15 +47,15 @@ namespace QUABETO.Beneficiary.View
             vm.DisplayUrnNotFound += () => DisplayAlert(Utils.AlertHeader, "Data not Found", "OK");
             vm.DisplayNoDataPrompt += () => DisplayAlert(Utils.AlertHeader, "No data to display", "OK");
         }
-        void Button_Clicked(object sender, EventArgs e)
+        async void Button_Clicked(object sender, EventArgs e)
         {
             // Each list row's button shows its DischargeFile value, so the button text is the file
             // identifier passed to download and open.
             var id = (sender as Button).Text;
-            DependencyService.Get<IDownload>().DownloadFile(Utils.CLSURL, id, true, "", "CLAIMS");
-            // Opening runs only after DownloadFile returns, and a false result means the file
+            await DependencyService.Get<IDownload>().DownloadFile(Utils.CLSURL, id, true, "", "CLAIMS");
+            // Opening runs only after the download has finished, and a false result means the file
             // could not be opened locally.
-            if (!DependencyService.Get<IDownload>().OpenFile(id).Result)
+            if (!await DependencyService.Get<IDownload>().OpenFile(id))
             {
                 DisplayAlert("Files", "Files not found", "ok");
             }
