@@ -56,17 +56,19 @@ namespace QUABETO.Beneficiary
                                 var task = Task.Run(() =>
                                 {
                                     client.DefaultRequestHeaders.Add("Accept", "application/json");
-                                    HttpResponseMessage response = client.GetAsync(url).Result;
+                                    HttpResponseMessage response = client.GetAsync(url, ct).Result;
                                     earthquakesJson = response.Content.ReadAsStringAsync().Result;
                                 }, ct);
 
                                 try
                                 {
-                                    if (!task.Wait(TimeSpan.FromSeconds(GetTimeOut)))
+                                    if (await Task.WhenAny(task, Task.Delay(TimeSpan.FromSeconds(GetTimeOut))) != task)
                                     {
                                         cts.Cancel();
                                         throw new NetworkTimeoutException(err_timeout);
                                     }
+                                    // The task has ended, so Wait only rethrows its failure.
+                                    task.Wait();
                                     break;
                                 }
                                 catch (AggregateException)
@@ -122,14 +124,14 @@ namespace QUABETO.Beneficiary
                         {
                             if (Timeout == 0)
                             {
-                                Timeout = GetTimeOut;
+                                Timeout = PostTimeOut;
                             }
                             try
                             {
                                 var task = Task.Run(() =>
                                 {
                                     var StrContent = new StringContent(PostData);
-                                    var response = client.PostAsync(url, StrContent).Result;
+                                    var response = client.PostAsync(url, StrContent, ct).Result;
 
                                     if (response.IsSuccessStatusCode)
                                     {
@@ -139,11 +141,13 @@ namespace QUABETO.Beneficiary
 
                                 try
                                 {
-                                    if (!task.Wait(TimeSpan.FromSeconds(Timeout)))
+                                    if (await Task.WhenAny(task, Task.Delay(TimeSpan.FromSeconds(Timeout))) != task)
                                     {
                                         cts.Cancel();
                                         throw new NetworkTimeoutException(err_timeout);
                                     }
+                                    // The task has ended, so Wait only rethrows its failure.
+                                    task.Wait();
                                     break;
                                 }
                                 catch (AggregateException)

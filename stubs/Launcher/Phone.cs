@@ -116,6 +116,9 @@ namespace Launcher
 
         void Run(Action action)
         {
+            // As on Android's main thread, an await there resumes on the main thread.
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(mainContext);
             try
             {
                 action();
@@ -126,6 +129,21 @@ namespace Launcher
                 // An exception on Android's main thread ends the app.
                 Console.WriteLine("[crash] " + ex);
                 Closed = true;
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+        }
+
+        readonly SynchronizationContext mainContext = new MainThreadContext();
+
+        /// <summary>The main thread's SynchronizationContext: what is posted to it waits in the main queue.</summary>
+        class MainThreadContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                Device.BeginInvokeOnMainThread(() => callback(state));
             }
         }
 

@@ -139,7 +139,7 @@ namespace Beneficiary.Tests
             device.Tap("helpdesk@welfarecover.example");
             device.Tap("Say Hello To Us");
 
-            Assert.Contains("ACTION_DIAL tel:+1800 555 0100", TestDevice.Output);
+            Assert.Contains("ACTION_DIAL tel:1800 555 0100", TestDevice.Output);
             Assert.Contains("mailto:helpdesk@welfarecover.example", TestDevice.Output);
             Assert.Contains("smsto:+91 5550100100 sms_body: Welcome to Welfare Cover", TestDevice.Output);
         }

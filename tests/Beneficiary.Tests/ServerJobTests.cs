@@ -107,6 +107,12 @@ namespace Beneficiary.Tests
             string saved = Path.Combine(TestDevice.Data, "sdcard", "TNBeneficiary", "DS_PA20240002.pdf");
             Assert.StartsWith("%PDF", File.ReadAllText(saved));
             Assert.Contains("android.intent.action.VIEW file://" + saved + " (application/pdf)", TestDevice.Output);
+
+            // A name without a known extension is saved, found and opened as a .jpg.
+            IDownload download = DependencyService.Get<IDownload>();
+            download.DownloadFile(Utils.CLSURL, "DS_PA20240002.pdf", true, "discharge", "CLAIMS").Wait();
+            Assert.True(download.OpenFile("discharge").Result);
+            Assert.Contains("android.intent.action.VIEW file://" + Path.Combine(Path.GetDirectoryName(saved), "discharge.jpg"), TestDevice.Output);
         }
 
         [Fact]
@@ -290,6 +296,12 @@ namespace Beneficiary.Tests
         {
             var device = new TestDevice();
             device.Do("signin 9876500001");
+            string host = Utils.HostCheckDomain;
+            Utils.HostCheckDomain = "127.0.0.4";
+            device.Do("open UserProfile");
+            Utils.HostCheckDomain = host;
+            Assert.Equal(Utils.err_timeout, device.Alert());
+
             device.Do("open UserProfile");
             Assert.Contains("<UserName> Kavitha R", device.Screen);
             Assert.Contains("<Security Answer> Tommy", device.Screen);
@@ -352,7 +364,7 @@ namespace Beneficiary.Tests
             device.Tap("(Generate OTP)");
             Assert.Contains("Enter OTP", device.Screen);
 
-            device.Do("type " + (device.Number("(Verify OTP)") - 1) + " 654321");
+            device.Do("type " + (device.Number("(Verify OTP)") - 1) + " 123456");
             device.Tap("(Verify OTP)");
             Assert.Equal("Invalid OTP", device.Alert());
 

@@ -15,7 +15,7 @@ namespace QUABETO.Beneficiary.Model
             string xmlString = string.Empty;
             using (WebClient client = new WebClient())
             {  
-                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=ic&search=" + search);  
+                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=ic&search=" + WebUtility.UrlEncode(search));  
             }
             List<ContactBo> listcontact = new List<ContactBo>();
             XmlDocument rankData = new XmlDocument();
@@ -40,7 +40,7 @@ namespace QUABETO.Beneficiary.Model
             string xmlString = string.Empty;
             using (WebClient client = new WebClient())
             {
-                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dpo&search=" + search);
+                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dpo&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
             XmlDocument rankData = new XmlDocument();
@@ -65,7 +65,7 @@ namespace QUABETO.Beneficiary.Model
             string xmlString = string.Empty;
             using (WebClient client = new WebClient())
             {
-                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dc&search=" + search);
+                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dc&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
             XmlDocument rankData = new XmlDocument();
@@ -90,7 +90,7 @@ namespace QUABETO.Beneficiary.Model
             string xmlString = string.Empty;
             using (WebClient client = new WebClient())
             {
-                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dmo&search=" + search);
+                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dmo&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
             XmlDocument rankData = new XmlDocument();
@@ -114,7 +114,7 @@ namespace QUABETO.Beneficiary.Model
             string xmlString = string.Empty;
             using (WebClient client = new WebClient())
             {
-                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dvo&search=" + search);
+                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dvo&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
             XmlDocument rankData = new XmlDocument();
@@ -138,7 +138,7 @@ namespace QUABETO.Beneficiary.Model
             string xmlString = string.Empty;
             using (WebClient client = new WebClient())
             {
-                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=single&search=" + search);
+                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=single&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
             XmlDocument rankData = new XmlDocument();
@@ -162,7 +162,7 @@ namespace QUABETO.Beneficiary.Model
             string xmlString = string.Empty;
             using (WebClient client = new WebClient())
             {
-                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=multiple&search=" + search);
+                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=multiple&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
             XmlDocument rankData = new XmlDocument();
@@ -186,7 +186,7 @@ namespace QUABETO.Beneficiary.Model
             string xmlString = string.Empty;
             using (WebClient client = new WebClient())
             {
-                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dcenter&dcode=" + dist_code + "&search=" + search);
+                xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dcenter&dcode=" + dist_code + "&search=" + WebUtility.UrlEncode(search));
             }
             List<DiagnosticCentersBO> listcontact = new List<DiagnosticCentersBO>();
             XmlDocument rankData = new XmlDocument();

@@ -63,10 +63,6 @@ namespace QUABETO.Beneficiary.View
             {
                 DisplayAlert(Utils.AlertHeader, "Please Select Security Question", "OK");
             };
-            ForgetViewModel.DisplaySecurityAnswer += () =>
-            {
-                DisplayAlert(Utils.AlertHeader, "Enter Security Answer", "OK");
-            };
             ForgetViewModel.DisplayPasswordMismatch += () =>
             {
                 DisplayAlert(Utils.AlertHeader, "The Credintials are mismatching. Please provide the correct information.", "OK");

@@ -35,7 +35,7 @@ namespace QUABETO.Beneficiary.View
                     otp += x;
                 }
             }
-            Application.Current.Resources["OTP"] = "123456";
+            Application.Current.Resources["OTP"] = otp;
             //Enabling visibility of OTP button after click generateOTP button.
             lblOTP.IsVisible = true;
             txtOTP.IsVisible = true;

@@ -88,7 +88,7 @@ namespace QUABETO.Beneficiary.ViewModels
                 return;
             }
             
-             if(!_NewPassword.Trim().Equals(_ReEnterPassword))
+             if(!_NewPassword.Equals(_ReEnterPassword))
             {
                 DisplayrePasswordMismatch();
                 return;

@@ -55,7 +55,7 @@ namespace QUABETO.Beneficiary.ViewModels
         public void OnSubmit()
         {
             Helper objHelper = new Helper();
-            if (string.IsNullOrEmpty(_search))
+            if (string.IsNullOrWhiteSpace(_search))
             {
                 DisplaySearchEmptyPrompt();
                 return;
@@ -77,10 +77,10 @@ namespace QUABETO.Beneficiary.ViewModels
             {
                 try
                 {
-                    Items.Clear();
                     var objMembSearch = await new ContactModel().GetDMO(_search);
 
                     Device.BeginInvokeOnMainThread(() => {
+                        Items.Clear();
                         if (objMembSearch != null)
                         {
 
@@ -115,9 +115,8 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
                 catch (NoInternetExcepiton ex)
                 {
-                    IsBusy = false;
-
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
 
                         DisplayNoInternetExcepitonPrompt();
 
@@ -125,8 +124,8 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
                 catch (NetworkTimeoutException ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
 
                         DisplayNetworkTimeoutExceptionPrompt();
 
@@ -134,8 +133,8 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
 
                         DisplayExceptionPrompt();
 

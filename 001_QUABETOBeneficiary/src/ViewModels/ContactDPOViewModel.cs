@@ -55,7 +55,7 @@ namespace QUABETO.Beneficiary.ViewModels
         public void OnSubmit()
         {
             Helper objHelper = new Helper();
-            if (string.IsNullOrEmpty(_search))
+            if (string.IsNullOrWhiteSpace(_search))
             {
                 DisplaySearchEmptyPrompt();
                 return;
@@ -78,10 +78,10 @@ namespace QUABETO.Beneficiary.ViewModels
             {
                 try
                 {
-                    Items.Clear();
                     var objMembSearch = await new ContactModel().GetDPO(_search);
 
                     Device.BeginInvokeOnMainThread(() => {
+                        Items.Clear();
                         if (objMembSearch != null)
                         {
 
@@ -117,8 +117,8 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
                 catch (NoInternetExcepiton ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
 
                         DisplayNoInternetExcepitonPrompt();
 
@@ -126,8 +126,8 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
                 catch (NetworkTimeoutException ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
 
                         DisplayNetworkTimeoutExceptionPrompt();
 
@@ -135,8 +135,8 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
 
                         DisplayExceptionPrompt();
 

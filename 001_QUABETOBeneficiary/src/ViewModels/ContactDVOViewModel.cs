@@ -74,16 +74,15 @@ namespace QUABETO.Beneficiary.ViewModels
         public void OnSubmit()
         {
             Model.Helper obj = new Helper();
-            // A null or empty term shows a prompt and sends no request.
-            if (string.IsNullOrEmpty(_search))
+            // A null, empty or all-space term shows a prompt and sends no request.
+            if (string.IsNullOrWhiteSpace(_search))
             {
                 DisplaySearchEmptyPrompt();
                 return;
             }
 
             // A trimmed length of 1 or 2 is refused: " ab " trims to 2 and is rejected, while
-            // "abc" passes. A term of only spaces trims to 0, passes both checks and is sent
-            // untrimmed.
+            // "abc" passes.
             if (!string.IsNullOrEmpty(_search) && _search.Trim().Length > 0
                 && _search.Trim().Length < 3)
             {
@@ -102,13 +101,13 @@ namespace QUABETO.Beneficiary.ViewModels
             Task.Run(async () => {
                 try
                 {
-                    Items.Clear();
                     ContactModel cont = new ContactModel();
                     var _searchResult = await cont.GetDVO(_search);
                     var objMembSearch = _searchResult;
                     // Items is bound to the list view, so it is filled on the main thread.
                     Device.BeginInvokeOnMainThread(() => 
                     {
+                        Items.Clear();
                         if (objMembSearch != null && objMembSearch.Count > 0)
                         {
                             foreach (ContactBo bo in objMembSearch)
@@ -129,25 +128,25 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
                 catch (NoInternetExcepiton netEx)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayNoInternetExcepitonPrompt();
                     });
                 }
                 catch (NetworkTimeoutException ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayNetworkTimeoutExceptionPrompt();
                     });
                 }
                 catch (Exception ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayExceptionPrompt();
                     });
                 }

@@ -56,7 +56,7 @@ namespace QUABETO.Beneficiary.ViewModels
         {
 
             Helper objHelper = new Helper();
-            if (string.IsNullOrEmpty(_search))
+            if (string.IsNullOrWhiteSpace(_search))
             {
                 DisplaySearchEmptyPrompt();
                 return;
@@ -80,10 +80,10 @@ namespace QUABETO.Beneficiary.ViewModels
             {
                 try
                 {
-                    Items.Clear();
                     var objMembSearch = await new ContactModel().GetDcList(_search);
 
                     Device.BeginInvokeOnMainThread(() => {
+                        Items.Clear();
                         if (objMembSearch != null)
                         {
 
@@ -117,24 +117,24 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
                 catch (NoInternetExcepiton ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
                         DisplayNoInternetExcepitonPrompt();
 
                     });
                 }
                 catch (NetworkTimeoutException ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
                         DisplayNetworkTimeoutExceptionPrompt();
 
                     });
                 }
                 catch (Exception ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
                         DisplayExceptionPrompt();
 
                     });

@@ -73,15 +73,14 @@ namespace QUABETO.Beneficiary.ViewModels
         public void OnSubmit()
         {
             Model.Helper obj = new Helper();
-            // A null or empty term only prompts and makes no request.
-            if (string.IsNullOrEmpty(_search))
+            // A null, empty or all-space term only prompts and makes no request.
+            if (string.IsNullOrWhiteSpace(_search))
             {
                 DisplaySearchEmptyPrompt();
                 return;
             }
 
-            // Trimmed terms of 1 or 2 characters are refused, for example "x " trims to 1. An
-            // all-space term trims to 0, skips this check and is searched unchanged.
+            // Trimmed terms of 1 or 2 characters are refused, for example "x " trims to 1.
             if (!string.IsNullOrEmpty(_search) && _search.Trim().Length > 0
                 && _search.Trim().Length < 3) {
                 DisplaySearchLengthPrompt();
@@ -99,13 +98,13 @@ namespace QUABETO.Beneficiary.ViewModels
             Task.Run(async () => {
                 try
                 {
-                    Items.Clear();
                     ContactModel cont = new ContactModel();
                     var _searchResult = await cont.GetICList(_search);
                     var objMembSearch = _searchResult;
                     // The bound collection is updated only on the main thread.
                     Device.BeginInvokeOnMainThread(() => 
                     {
+                        Items.Clear();
                         if (objMembSearch != null && objMembSearch.Count > 0)
                         {
                             foreach (ContactBo bo in objMembSearch)
@@ -126,25 +125,25 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
                 catch (NoInternetExcepiton netEx)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayNoInternetExcepitonPrompt();
                     });
                 }
                 catch (NetworkTimeoutException ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayNetworkTimeoutExceptionPrompt();
                     });
                 }
                 catch (Exception ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayExceptionPrompt();
                     });
                 }

@@ -65,8 +65,7 @@ namespace QUABETO.Beneficiary.ViewModels
         public event PropertyChangedEventHandler PropertyChanged = delegate { };
         public CustomerCareViewModel()
         {
-            // This text is both displayed and dialled. The dialler receives "+" in front of it, so
-            // the dialled string is "+1800 555 0100".
+            // This text is both displayed and dialled, as the domestic toll-free number it is.
             TollFreeNo = "1800 555 0100";
             Email = "helpdesk@welfarecover.example";
             // The "\n" breaks split the address into lines on screen.
@@ -82,7 +81,7 @@ namespace QUABETO.Beneficiary.ViewModels
             // When the device cannot place a call, the command does nothing and shows no message.
             // The e-mail and SMS commands behave the same way.
             if (phoneDialer.CanMakePhoneCall)
-                phoneDialer.MakePhoneCall("+" + TollFreeNo, 
+                phoneDialer.MakePhoneCall(TollFreeNo, 
                     "Welfare Cover Toll Free Number");
         }
 

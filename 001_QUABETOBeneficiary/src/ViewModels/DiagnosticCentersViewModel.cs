@@ -116,7 +116,6 @@ namespace QUABETO.Beneficiary.ViewModels
             Task.Run(async () => {
                 try
                 {
-                    Items.Clear();
                     ContactModel cont = new ContactModel();
                     var _searchResult = await cont.GetDiagnosticCenters(dist_code,_search);
                     var objMembSearch = _searchResult;
@@ -124,6 +123,7 @@ namespace QUABETO.Beneficiary.ViewModels
                     // view.
                     Device.BeginInvokeOnMainThread(() => 
                     {
+                        Items.Clear();
                         if (objMembSearch != null && objMembSearch.Count > 0)
                         {
                             foreach (DiagnosticCentersBO bo in objMembSearch)
@@ -144,25 +144,25 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
                 catch (NoInternetExcepiton netEx)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayNoInternetExcepitonPrompt();
                     });
                 }
                 catch (NetworkTimeoutException ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayNetworkTimeoutExceptionPrompt();
                     });
                 }
                 catch (Exception ex)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayExceptionPrompt();
                     });
                 }

@@ -92,6 +92,7 @@ namespace QUABETO.Beneficiary.ViewModels
                 if (_securityQues != value)
                 {
                     _securityQues = value;
+                    PropertyChanged(this, new PropertyChangedEventArgs("SelectedSecurityQuestion"));
                 }
             }
         }
@@ -300,7 +301,7 @@ namespace QUABETO.Beneficiary.ViewModels
                 DisplayPasswordLength();
                 return;
             }
-            if (!_NewPassword.Trim().Equals(_ReEnterPassword))
+            if (!_NewPassword.Equals(_ReEnterPassword))
             {
                 DisplayrePasswordMismatch();
                 return;

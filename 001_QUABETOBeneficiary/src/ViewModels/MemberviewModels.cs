@@ -300,10 +300,10 @@ namespace QUABETO.Beneficiary.ViewModels
 
         #endregion "Property"
 
-        void HandleSelectedItem()
+        async void HandleSelectedItem()
         {
-            DependencyService.Get<IDownload>().DownloadFile(Utils.CLSURL, SelectedUser.DischargeFile, true,"","CLAIMS");
-            DependencyService.Get<IDownload>().OpenFile(SelectedUser.DischargeFile);
+            await DependencyService.Get<IDownload>().DownloadFile(Utils.CLSURL, SelectedUser.DischargeFile, true,"","CLAIMS");
+            await DependencyService.Get<IDownload>().OpenFile(SelectedUser.DischargeFile);
         }
         
         #region FUNCTIONS
@@ -337,7 +337,7 @@ namespace QUABETO.Beneficiary.ViewModels
             }
         }
 
-        public void OnGenerateOTPCommand()
+        public async void OnGenerateOTPCommand()
         {
             if (Application.Current.Resources.ContainsKey("MHROTP"))
             {
@@ -398,7 +398,7 @@ namespace QUABETO.Beneficiary.ViewModels
 
             if (CaptchaMatch.Equals(_Captcha))
             {
-                this.GetMHRData();
+                await this.GetMHRData();
                 IsGridVisible = false;
                 String DataMatch = String.Empty;
                 if (Xamarin.Forms.Application.Current.Resources.ContainsKey("DataFound"))
@@ -433,7 +433,7 @@ namespace QUABETO.Beneficiary.ViewModels
                     IsEnable = false;
                     IsEnable1 = true;
                     String smsInsertStatus = String.Empty;
-                    Task.Run(async () =>
+                    await Task.Run(async () =>
                     {
                         try
                         {
@@ -468,7 +468,7 @@ namespace QUABETO.Beneficiary.ViewModels
                                 DisplayExceptionPrompt();
                             });
                         }
-                    }).Wait();
+                    });
                 }
                 IsBusy = false;
             }
@@ -578,7 +578,7 @@ namespace QUABETO.Beneficiary.ViewModels
 
         #endregion "FUNCTIONS"
 
-        private void GetMHRData()
+        private Task GetMHRData()
         {
             if (Xamarin.Forms.Application.Current.Resources.ContainsKey("DataFound"))
             {
@@ -587,7 +587,7 @@ namespace QUABETO.Beneficiary.ViewModels
             }
 
             IsBusy = true;
-            Task.Run(async () =>
+            return Task.Run(async () =>
             {
                 try
                 {
@@ -595,15 +595,19 @@ namespace QUABETO.Beneficiary.ViewModels
                     List<MhrDownloadBO> MHRData = await objMHR.GetMhrDownloadData(_urn);
                     if (MHRData != null && MHRData.Count > 0)
                     {
-                        foreach (MhrDownloadBO mhrData in MHRData)
+                        if (!Xamarin.Forms.Application.Current.Resources.ContainsKey("DataFound"))
                         {
-                            Items.Add(mhrData);
-                            if (!Xamarin.Forms.Application.Current.Resources.ContainsKey("DataFound"))
-                            {
-                                Xamarin.Forms.Application.Current.Resources.Add("DataFound", "Y");
-                            }
+                            Xamarin.Forms.Application.Current.Resources.Add("DataFound", "Y");
                         }
-                        
+                        // Items is bound to the grid, so this URN's rows replace the old ones on the main thread.
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            Items.Clear();
+                            foreach (MhrDownloadBO mhrData in MHRData)
+                            {
+                                Items.Add(mhrData);
+                            }
+                        });
                     }
                     else
                     {
@@ -634,7 +638,7 @@ namespace QUABETO.Beneficiary.ViewModels
                         DisplayExceptionPrompt();
                     });
                 }
-            }).Wait();
+            });
         }
     }
 
@@ -1017,10 +1021,10 @@ namespace QUABETO.Beneficiary.ViewModels
             {
                 try
                 {
-                    Items.Clear();
                     List<ContactBo> objMembSearch = await new ContactModel().GetMultipleSpeciality(_search);
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        Items.Clear();
                         if (objMembSearch != null && objMembSearch.Count > 0)
                         {
                             foreach (ContactBo name in objMembSearch)
@@ -1040,25 +1044,25 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
                 catch (NoInternetExcepiton)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayNoInternetExcepitonPrompt();
                     });
                 }
                 catch (NetworkTimeoutException)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayNetworkTimeoutExceptionPrompt();
                     });
                 }
                 catch (Exception)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        IsBusy = false;
                         DisplayExceptionPrompt();
                     });
                 }
@@ -1070,7 +1074,7 @@ namespace QUABETO.Beneficiary.ViewModels
             //Create an Instance for the Helper Class to Access the Functions, Initializations and Property
             Helper Hlpr = new Helper();
 
-            if (string.IsNullOrEmpty(_search))
+            if (string.IsNullOrWhiteSpace(_search))
             {
                 //Function for the 'Entered Search is Nothing'
                 DisplaySearchEmptyPrompt();

@@ -126,6 +126,7 @@ namespace QUABETO.Beneficiary.ViewModels
                 if (_securityQues != value)
                 {
                     _securityQues = value;
+                    PropertyChanged(this, new PropertyChangedEventArgs("SelectedSecurityQuestion"));
                 }
             }
         }
@@ -252,7 +253,7 @@ namespace QUABETO.Beneficiary.ViewModels
                 DisplayMobileNoNumericPrompt();
                 return;
             }
-            if (string.IsNullOrEmpty(_email))
+            if (string.IsNullOrWhiteSpace(_email))
             {
                 DisplayEmailEmptyPrompt();
                 return;
@@ -280,7 +281,7 @@ namespace QUABETO.Beneficiary.ViewModels
                      LoginModel objLoginModel = new LoginModel();
                      UserStatusRecord = await objLoginModel.GetUserProfile(_mobileNo);
                      var result = UserStatusRecord;
-                     Device.BeginInvokeOnMainThread(() =>
+                     Device.BeginInvokeOnMainThread(async () =>
                      {
                          if (result.IsUserExist == true)
                          {
@@ -318,14 +319,19 @@ namespace QUABETO.Beneficiary.ViewModels
                              {
                                  System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.
                                  Create("https://alerts.solutionsinfini.com/api/v4/?method=sms&api_key=YOUR_API_KEY&to=" + _mobileNo + "&sender=SENDID&message=" + System.Web.HttpUtility.UrlEncode(strSMSText) + "&unicode=1");
-                                 System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse();
-                                 System.IO.Stream s = (System.IO.Stream)response.GetResponseStream();
-                                 System.IO.StreamReader readStream = new System.IO.StreamReader(s);
-                                 string sReturnString = readStream.ReadLine();
+                                 // The gateway is awaited, so the main thread is free until it answers.
+                                 using (System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)await request.GetResponseAsync())
+                                 using (System.IO.Stream s = (System.IO.Stream)response.GetResponseStream())
+                                 using (System.IO.StreamReader readStream = new System.IO.StreamReader(s))
+                                 {
+                                     string sReturnString = await readStream.ReadLineAsync();
+                                 }
                              }
                              catch (Exception exSMS)
                              {
-                                 exSMS.ToString();
+                                 // The code never reached the user: nothing is stored, and Generate OTP stays open.
+                                 DisplayExceptionPrompt();
+                                 return;
                              }
 
                              IsEnable = false;
@@ -411,7 +417,7 @@ namespace QUABETO.Beneficiary.ViewModels
                 DisplayPasswordLength();
                 return;
             }
-            else if (!_password.Trim().Equals(_reEnterPassword))
+            else if (!_password.Equals(_reEnterPassword))
             {
                 DisplayrePasswordMismatch();
                 return;
@@ -445,7 +451,7 @@ namespace QUABETO.Beneficiary.ViewModels
                             }
                             else
                             {
-                                DisplayNoInternetExcepitonPrompt();
+                                DisplayExceptionPrompt();
                             }
                         }
                     });

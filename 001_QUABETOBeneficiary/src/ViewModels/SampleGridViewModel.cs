@@ -63,7 +63,7 @@ namespace QUABETO.Beneficiary.ViewModels
         {
             Helper objhelper = new Helper();
 
-            if (string.IsNullOrEmpty(_search))
+            if (string.IsNullOrWhiteSpace(_search))
             {
                 DisplaySearchEmptyPrompt();
                 return;
@@ -87,11 +87,11 @@ namespace QUABETO.Beneficiary.ViewModels
             {
                 try
                 {
-                    Items.Clear();
                     ContactModel objConatct = new ContactModel();
                     var objMembSearch = await objConatct.GetDPO(_search);
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        Items.Clear();
                         if (objMembSearch != null)
                         {
                             if (objMembSearch.Count > 0)

@@ -79,13 +79,13 @@ namespace QUABETO.Beneficiary.ViewModels
         public void OnSubmit()
         {
             Helper helper = new Helper();
-            if(string.IsNullOrEmpty(this._search))
+            if(string.IsNullOrWhiteSpace(this._search))
             {
                 DisplaySearchEmptyPrompt();
                 return;
             }
-            // The empty case has already returned, so this only rejects text whose trimmed length
-            // is 1 or 2. Whitespace-only text trims to 0 and is searched as entered.
+            // The empty and all-space cases have already returned, so this only rejects text whose
+            // trimmed length is 1 or 2.
             if (!string.IsNullOrEmpty(this._search) && this._search.Trim().Length > 0 && this._search.Trim().Length < 3)
             {
                 DisplaySearchLengthPrompt();
@@ -101,14 +101,13 @@ namespace QUABETO.Beneficiary.ViewModels
                 try
                 {
                     #region Set members
-                    Items.Clear();
                     ContactModel mod = new ContactModel();
                     List<ContactBo> objMembSearch = await mod.GetSingleSpeciality(_search);
                     // The results are added on the main thread because Items raises
                     // collection-change notifications. IsBusy is cleared here, after the items are
                     // in.
                     Device.BeginInvokeOnMainThread(() => {
-
+                                Items.Clear();
                                 if (objMembSearch != null && objMembSearch.Count > 0)
                                 {
                                     foreach (ContactBo item in objMembSearch)
@@ -132,22 +131,22 @@ namespace QUABETO.Beneficiary.ViewModels
                 {
                     // Each failure path clears IsBusy itself, because the success path clears it
                     // only inside the main-thread callback.
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
                         DisplayNoInternetExcepitonPrompt();
                     });
                 }
                 catch(NetworkTimeoutException e)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
                         DisplayNetworkTimeoutExceptionPrompt();
                     });
                 }
                 catch(Exception e)
                 {
-                    IsBusy = false;
                     Device.BeginInvokeOnMainThread(() => {
+                        IsBusy = false;
                         DisplayExceptionPrompt();
                     });
                 }

@@ -43,70 +43,71 @@ namespace QUABETO.Beneficiary.ViewModels
             {
                 this._userid = (string)Application.Current.Resources["UserID"];
             }
-            try
+            // The profile loads off the main thread, and the fields are filled on the main thread
+            // once it arrives; a failure there is caught below too.
+            Task.Run(async () =>
             {
-            // The constructor blocks until the profile load finishes, so the fields are filled
-            // before it returns.
-            Task.WaitAll((new List<Task>
-            {
-                Task.Run(async () => {
+                try
+                {
                     UserBO objUserDetail = await logMod.GetUserProfile(this._userid);
-                    if (objUserDetail != null)
+                    await Device.InvokeOnMainThreadAsync(() =>
                     {
-                        UserName = objUserDetail.UserName.ToString();
-                        Email = objUserDetail.EmailId.ToString();
-                        SelectedText = objUserDetail.SecurityQues.ToString();
-                        // i counts questions up to the first whose Value appears in the stored
-                        // question text. If none matches, i ends equal to the list count, one past
-                        // the last index. For example, 4 questions and no match store SecQue = 4.
-                        int i = 0;
-                        // This loop walks a fresh list but indexes SecurityQuestionList. The two
-                        // line up only if getSecurityQuestions returns the same order on every
-                        // call.
-                        foreach (SecuirtyQuestion item in Helper.getSecurityQuestions())
+                        if (objUserDetail != null)
                         {
-                            // Contains rather than equality means any stored text that includes a
-                            // question's Value selects it. The first such question wins.
-                            if (SelectedText.Contains(item.Value))
+                            UserName = objUserDetail.UserName.ToString();
+                            Email = objUserDetail.EmailId.ToString();
+                            SelectedText = objUserDetail.SecurityQues.ToString();
+                            // i counts questions up to the first whose Value appears in the stored
+                            // question text. If none matches, i ends equal to the list count, one past
+                            // the last index. For example, 4 questions and no match store SecQue = 4.
+                            int i = 0;
+                            // This loop walks a fresh list but indexes SecurityQuestionList. The two
+                            // line up only if getSecurityQuestions returns the same order on every
+                            // call.
+                            foreach (SecuirtyQuestion item in Helper.getSecurityQuestions())
                             {
-                                SelectedSecurityQuestion = SecurityQuestionList[i];
-                                break;
+                                // Contains rather than equality means any stored text that includes a
+                                // question's Value selects it. The first such question wins.
+                                if (SelectedText.Contains(item.Value))
+                                {
+                                    SelectedSecurityQuestion = SecurityQuestionList[i];
+                                    break;
+                                }
+                                else
+                                {
+                                    i++;
+                                }
                             }
-                            else
+                            // The existing entry is removed first so that Add does not fail on a
+                            // duplicate key.
+                            if (Application.Current.Resources.ContainsKey("SecQue"))
                             {
-                                i++;
+                                Application.Current.Resources.Remove("SecQue");
                             }
+                            Application.Current.Resources.Add("SecQue", i);
+                            SecurityAnswer = objUserDetail.SecurityAns.ToString();
                         }
-                        // The existing entry is removed first so that Add does not fail on a
-                        // duplicate key.
-                        if (Application.Current.Resources.ContainsKey("SecQue"))
-                        {
-                            Application.Current.Resources.Remove("SecQue");
-                        }
-                        Application.Current.Resources.Add("SecQue", i);
-                        SecurityAnswer = objUserDetail.SecurityAns.ToString();
-                    }
-})
-            }).ToArray());
-            }
-            catch(NoInternetExcepiton e)
-            {
-                Device.BeginInvokeOnMainThread(() => {
-                    DisplayNoInternetExcepitonPrompt();
-                });
-            }
-            catch(NetworkTimeoutException e)
-            {
-                Device.BeginInvokeOnMainThread(() => {
-                    DisplayNetworkTimeoutExceptionPrompt();
-                });
-            }
-            catch(Exception e)
-            {
-                Device.BeginInvokeOnMainThread(() => {
-                    DisplayExceptionPrompt();
-                });
-            }
+                    });
+                }
+                catch(NoInternetExcepiton e)
+                {
+                    Device.BeginInvokeOnMainThread(() => {
+                        DisplayNoInternetExcepitonPrompt();
+                    });
+                }
+                catch(NetworkTimeoutException e)
+                {
+                    Device.BeginInvokeOnMainThread(() => {
+                        DisplayNetworkTimeoutExceptionPrompt();
+                    });
+                }
+                catch(Exception e)
+                {
+                    Device.BeginInvokeOnMainThread(() => {
+                        DisplayExceptionPrompt();
+                    });
+                }
+            });
         }
 
         public string UserName
@@ -155,10 +156,10 @@ namespace QUABETO.Beneficiary.ViewModels
             get { return _securityQues; }
             set
             {
-                // Unlike the other properties, this setter raises no PropertyChanged.
                 if (_securityQues != value)
                 {
                     _securityQues = value;
+                    PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("SelectedSecurityQuestion"));
                 }
             }
         }
@@ -193,12 +194,11 @@ namespace QUABETO.Beneficiary.ViewModels
                 DisplayUserNameEmptyPrompt();
                 return;
             }
-            if (string.IsNullOrEmpty(this._email))
+            if (string.IsNullOrWhiteSpace(this._email))
             {
                 DisplayEmailEmptyPrompt();
                 return;
             }
-            // A whitespace-only email skips IsEmail and passes this check.
             if (this._email.Trim().Length > 0 && !helper.IsEmail(this._email))
             {
                 DisplayInvalidEmailPrompt();
@@ -237,7 +237,7 @@ namespace QUABETO.Beneficiary.ViewModels
                         if (ret != null)
                         {
                             // Only this exact reply counts as success and replaces the main page
-                            // with the root menu. Any other non-null reply shows the no-internet
+                            // with the root menu. Any other non-null reply shows the error
                             // prompt, and a null reply shows nothing.
                             if (ret.Equals("User Profile Updated Successfully."))
                             {
@@ -245,7 +245,7 @@ namespace QUABETO.Beneficiary.ViewModels
                             }
                             else
                             {
-                                DisplayNoInternetExcepitonPrompt();
+                                DisplayExceptionPrompt();
                             }
                         }
                     }); 
