@@ -78,8 +78,6 @@ namespace QUABETO.Beneficiary.Droid
                     }
                     if (response.IsSuccessStatusCode)
                     {
-                        string FolderPath = GetFolderPath();
-
                         // FileMode.Create truncates any file of the same name. The name takes the
                         // same extension rule as CheckFileExists.
                         fstream = new FileStream(FilePath(FileName), FileMode.Create, FileAccess.Write, FileShare.None);
