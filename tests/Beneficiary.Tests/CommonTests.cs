@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Beneficiary.Tests
 {
-    /// <summary>The common calls of 003 and the password encryption that the server relies on.</summary>
+    /// <summary>The common calls of QUABETO.MOBILE_COMMON and the password encryption that the server relies on.</summary>
     public class CommonTests
     {
         enum Plain
