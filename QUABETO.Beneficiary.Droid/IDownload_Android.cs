@@ -212,7 +212,7 @@ namespace QUABETO.Beneficiary.Droid
         public async Task<bool> OpenFile(string fileName)
         {
             var status = false;
-            string FolderPath = FilePath(fileName);
+            string filePath = FilePath(fileName);
             if (!CheckFileExists(fileName))
             {
                 return status;
@@ -220,7 +220,7 @@ namespace QUABETO.Beneficiary.Droid
             try
             {
 
-                Java.IO.File file = new Java.IO.File(FolderPath);
+                Java.IO.File file = new Java.IO.File(filePath);
 
                 Android.Net.Uri path = Android.Net.Uri.FromFile(file);
                 string extension = Android.Webkit.MimeTypeMap.GetFileExtensionFromUrl(Android.Net.Uri.FromFile(file).ToString());

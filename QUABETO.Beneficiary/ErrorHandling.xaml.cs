@@ -30,8 +30,8 @@ namespace QUABETO.Beneficiary
 			{
 				try
 				{
-					LoginModel vm = new LoginModel();
-					await vm.ValidateNewPatient(2, "5550100000", "test.user@example.com");
+					LoginModel loginModel = new LoginModel();
+					await loginModel.ValidateNewPatient(2, "5550100000", "test.user@example.com");
 					// The call runs off the UI thread, so the alert and overlay changes are posted
 					// to the main thread.
 					Device.BeginInvokeOnMainThread(() =>

@@ -29,8 +29,8 @@ namespace QUABETO.Beneficiary
             try
             {
                 Utils Util = new Utils();
-                string earthquakesJson = await Util.HttpRequestResponse(ActionURI);
-                result = JsonConvert.DeserializeObject<bool>(earthquakesJson);
+                string responseJson = await Util.HttpRequestResponse(ActionURI);
+                result = JsonConvert.DeserializeObject<bool>(responseJson);
             }
             catch (Exception ex)
             {
@@ -51,8 +51,8 @@ namespace QUABETO.Beneficiary
             try
             {
                 Utils Util = new Utils();
-                string earthquakesJson = await Util.HttpRequestResponse(ActionURI);
-                objBO = JsonConvert.DeserializeObject<UserBO>(earthquakesJson);
+                string responseJson = await Util.HttpRequestResponse(ActionURI);
+                objBO = JsonConvert.DeserializeObject<UserBO>(responseJson);
             }
             catch (Exception ex)
             {
@@ -71,8 +71,8 @@ namespace QUABETO.Beneficiary
             try
             {
                 Utils Util = new Utils();
-                string earthquakesJson = await Util.HttpRequestResponse(ActionURI);
-                objBO = JsonConvert.DeserializeObject<UserBO>(earthquakesJson);
+                string responseJson = await Util.HttpRequestResponse(ActionURI);
+                objBO = JsonConvert.DeserializeObject<UserBO>(responseJson);
             }
             catch (Exception ex)
             {
@@ -92,8 +92,8 @@ namespace QUABETO.Beneficiary
             try
             {
                 Utils Util = new Utils();
-                string earthquakesJson = await Util.HttpRequestResponse(ActionURI);
-                result = JsonConvert.DeserializeObject<string>(earthquakesJson);
+                string responseJson = await Util.HttpRequestResponse(ActionURI);
+                result = JsonConvert.DeserializeObject<string>(responseJson);
             }
             catch (Exception ex)
             {
@@ -111,8 +111,8 @@ namespace QUABETO.Beneficiary
             try
             {
                 Utils Util = new Utils();
-                string earthquakesJson = await Util.HttpRequestResponse(ActionURI);
-                objBO = JsonConvert.DeserializeObject<UserBO>(earthquakesJson);
+                string responseJson = await Util.HttpRequestResponse(ActionURI);
+                objBO = JsonConvert.DeserializeObject<UserBO>(responseJson);
             }
             catch (Exception ex)
             {
@@ -131,8 +131,8 @@ namespace QUABETO.Beneficiary
             try
             {
                 Utils Util = new Utils();
-                string earthquakesJson = await Util.HttpRequestResponse(ActionURI);
-                result = JsonConvert.DeserializeObject<string>(earthquakesJson);
+                string responseJson = await Util.HttpRequestResponse(ActionURI);
+                result = JsonConvert.DeserializeObject<string>(responseJson);
             }
             catch (Exception ex)
             {
@@ -152,8 +152,8 @@ namespace QUABETO.Beneficiary
             try
             {
                 Utils Util = new Utils();
-                string earthquakesJson = await Util.HttpRequestResponse(ActionURI);
-                result = JsonConvert.DeserializeObject<string>(earthquakesJson);
+                string responseJson = await Util.HttpRequestResponse(ActionURI);
+                result = JsonConvert.DeserializeObject<string>(responseJson);
             }
             catch (Exception ex)
             {
@@ -170,8 +170,8 @@ namespace QUABETO.Beneficiary
             try
             {
                 Utils Util = new Utils();
-                string earthquakesJson = await Util.HttpRequestResponse(ActionURI);
-                result = JsonConvert.DeserializeObject<string>(earthquakesJson);
+                string responseJson = await Util.HttpRequestResponse(ActionURI);
+                result = JsonConvert.DeserializeObject<string>(responseJson);
             }
             catch (Exception ex)
             {

@@ -24,7 +24,7 @@ namespace QUABETO.Beneficiary
             Task.Run(async () => {
                 try
                 {
-                    var vm = new LoginData();
+                    var loginData = new LoginData();
                     var obj = new SignedIn()
                     {
                         ID = 1,
@@ -33,7 +33,7 @@ namespace QUABETO.Beneficiary
                         UserSigned = 0
                     };
 
-                    var result = await vm.SaveItem(obj);
+                    var result = await loginData.SaveItem(obj);
                     if (result > 0)
                         Device.BeginInvokeOnMainThread(() => {
                             DisplayAlert(Utils.AlertHeader, "Saved", "Ok");
@@ -79,7 +79,7 @@ namespace QUABETO.Beneficiary
             Task.Run(async () => {
                 try
                 {
-                    var vm = new LoginData();
+                    var loginData = new LoginData();
                     var obj = new SignedIn()
                     {
                         ID = 1,
@@ -88,7 +88,7 @@ namespace QUABETO.Beneficiary
                         UserSigned = 0
                     };
 
-                    var result = await vm.UpdateItem(obj);
+                    var result = await loginData.UpdateItem(obj);
                     if (result > 0)
                         Device.BeginInvokeOnMainThread(() => {
                             DisplayAlert(Utils.AlertHeader, "Updated", "Ok");
@@ -134,7 +134,7 @@ namespace QUABETO.Beneficiary
             Task.Run(async () => {
                 try
                 {
-                    var vm = new LoginData();
+                    var loginData = new LoginData();
                     var obj = new SignedIn()
                     {
                         ID = 1,
@@ -143,7 +143,7 @@ namespace QUABETO.Beneficiary
                         UserSigned = 0
                     };
 
-                    var SignedInUser = await vm.GetItem();
+                    var SignedInUser = await loginData.GetItem();
                     if (SignedInUser != null)
                         Device.BeginInvokeOnMainThread(() => {
                             DisplayAlert(Utils.AlertHeader, "Selected", "Ok");
@@ -189,9 +189,9 @@ namespace QUABETO.Beneficiary
             Task.Run(async () => {
                 try
                 {
-                    var vm = new LoginData();
+                    var loginData = new LoginData();
 
-                    var result = await vm.DeleteAllItem();
+                    var result = await loginData.DeleteAllItem();
                     if (result > 0)
                         Device.BeginInvokeOnMainThread(() => {
                             txtPassword.Text = string.Empty;

@@ -32,7 +32,7 @@ namespace QUABETO.Beneficiary
             try
             {
 
-                string earthquakesJson = string.Empty;
+                string responseJson = string.Empty;
                 if (await CheckInternetConnection())
                 {
                     while (count <= RepeatCount)
@@ -57,7 +57,7 @@ namespace QUABETO.Beneficiary
                                 {
                                     client.DefaultRequestHeaders.Add("Accept", "application/json");
                                     HttpResponseMessage response = client.GetAsync(url, ct).Result;
-                                    earthquakesJson = response.Content.ReadAsStringAsync().Result;
+                                    responseJson = response.Content.ReadAsStringAsync().Result;
                                 }, ct);
 
                                 try
@@ -89,7 +89,7 @@ namespace QUABETO.Beneficiary
                         cts.Dispose();
                     }
                 }
-                return earthquakesJson;
+                return responseJson;
             }
             catch (Exception ex)
             {

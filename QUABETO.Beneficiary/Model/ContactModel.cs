@@ -18,10 +18,10 @@ namespace QUABETO.Beneficiary.Model
                 xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=ic&search=" + WebUtility.UrlEncode(search));  
             }
             List<ContactBo> listcontact = new List<ContactBo>();
-            XmlDocument rankData = new XmlDocument();
-            rankData.XmlResolver = null;
-            rankData.LoadXml(xmlString);
-            foreach (XmlNode node in rankData.SelectNodes("/posts/post"))
+            XmlDocument xmlDocument = new XmlDocument();
+            xmlDocument.XmlResolver = null;
+            xmlDocument.LoadXml(xmlString);
+            foreach (XmlNode node in xmlDocument.SelectNodes("/posts/post"))
             {
                 ContactBo contact = new ContactBo();
                 contact.Sno = node["SNO"].InnerText;
@@ -43,10 +43,10 @@ namespace QUABETO.Beneficiary.Model
                 xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dpo&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
-            XmlDocument rankData = new XmlDocument();
-            rankData.XmlResolver = null;
-            rankData.LoadXml(xmlString);
-            foreach (XmlNode node in rankData.SelectNodes("/posts/post"))
+            XmlDocument xmlDocument = new XmlDocument();
+            xmlDocument.XmlResolver = null;
+            xmlDocument.LoadXml(xmlString);
+            foreach (XmlNode node in xmlDocument.SelectNodes("/posts/post"))
             {
                 ContactBo contact = new ContactBo();
                 contact.Sno = node["S_no"].InnerText;
@@ -68,10 +68,10 @@ namespace QUABETO.Beneficiary.Model
                 xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dc&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
-            XmlDocument rankData = new XmlDocument();
-            rankData.XmlResolver = null;
-            rankData.LoadXml(xmlString);
-            foreach (XmlNode node in rankData.SelectNodes("/posts/post"))
+            XmlDocument xmlDocument = new XmlDocument();
+            xmlDocument.XmlResolver = null;
+            xmlDocument.LoadXml(xmlString);
+            foreach (XmlNode node in xmlDocument.SelectNodes("/posts/post"))
             {
                 ContactBo contact = new ContactBo();
                 contact.Sno = node["S_no"].InnerText;
@@ -93,10 +93,10 @@ namespace QUABETO.Beneficiary.Model
                 xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dmo&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
-            XmlDocument rankData = new XmlDocument();
-            rankData.XmlResolver = null;
-            rankData.LoadXml(xmlString);
-            foreach (XmlNode node in rankData.SelectNodes("/posts/post"))
+            XmlDocument xmlDocument = new XmlDocument();
+            xmlDocument.XmlResolver = null;
+            xmlDocument.LoadXml(xmlString);
+            foreach (XmlNode node in xmlDocument.SelectNodes("/posts/post"))
             {
                 ContactBo contact = new ContactBo();
                 contact.Sno = node["SNO"].InnerText;
@@ -117,10 +117,10 @@ namespace QUABETO.Beneficiary.Model
                 xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dvo&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
-            XmlDocument rankData = new XmlDocument();
-            rankData.XmlResolver = null;
-            rankData.LoadXml(xmlString);
-            foreach (XmlNode node in rankData.SelectNodes("/posts/post"))
+            XmlDocument xmlDocument = new XmlDocument();
+            xmlDocument.XmlResolver = null;
+            xmlDocument.LoadXml(xmlString);
+            foreach (XmlNode node in xmlDocument.SelectNodes("/posts/post"))
             {
                 ContactBo contact = new ContactBo();
                 contact.Sno = node["SNO"].InnerText;
@@ -141,10 +141,10 @@ namespace QUABETO.Beneficiary.Model
                 xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=single&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
-            XmlDocument rankData = new XmlDocument();
-            rankData.XmlResolver = null;
-            rankData.LoadXml(xmlString);
-            foreach (XmlNode node in rankData.SelectNodes("/posts/post"))
+            XmlDocument xmlDocument = new XmlDocument();
+            xmlDocument.XmlResolver = null;
+            xmlDocument.LoadXml(xmlString);
+            foreach (XmlNode node in xmlDocument.SelectNodes("/posts/post"))
             {
                 ContactBo contact = new ContactBo();
                 contact.ID = node["ID"].InnerText;
@@ -165,10 +165,10 @@ namespace QUABETO.Beneficiary.Model
                 xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=multiple&search=" + WebUtility.UrlEncode(search));
             }
             List<ContactBo> listcontact = new List<ContactBo>();
-            XmlDocument rankData = new XmlDocument();
-            rankData.XmlResolver = null;
-            rankData.LoadXml(xmlString);
-            foreach (XmlNode node in rankData.SelectNodes("/posts/post"))
+            XmlDocument xmlDocument = new XmlDocument();
+            xmlDocument.XmlResolver = null;
+            xmlDocument.LoadXml(xmlString);
+            foreach (XmlNode node in xmlDocument.SelectNodes("/posts/post"))
             {
                 ContactBo contact = new ContactBo();
                 contact.ID = node["ID"].InnerText;
@@ -189,10 +189,10 @@ namespace QUABETO.Beneficiary.Model
                 xmlString = client.DownloadString("http://directory-service.example/linkDetails.php?name=dcenter&dcode=" + dist_code + "&search=" + WebUtility.UrlEncode(search));
             }
             List<DiagnosticCentersBO> listcontact = new List<DiagnosticCentersBO>();
-            XmlDocument rankData = new XmlDocument();
-            rankData.XmlResolver = null;
-            rankData.LoadXml(xmlString);
-            foreach (XmlNode node in rankData.SelectNodes("/posts/post"))
+            XmlDocument xmlDocument = new XmlDocument();
+            xmlDocument.XmlResolver = null;
+            xmlDocument.LoadXml(xmlString);
+            foreach (XmlNode node in xmlDocument.SelectNodes("/posts/post"))
             {
                 DiagnosticCentersBO centers = new DiagnosticCentersBO();
                 centers.District = node["District"].InnerText;

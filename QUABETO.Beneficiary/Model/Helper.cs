@@ -50,7 +50,7 @@ namespace QUABETO.Beneficiary.Model
 
         public static List<DistrictName> getDistrict()
         {
-            List<DistrictName> questions = new List<DistrictName>() {
+            List<DistrictName> districts = new List<DistrictName>() {
                 new DistrictName(){Key="SD",Value="Select District" },
                 new DistrictName(){Key="AR",Value="ARIYALUR" },
                 new DistrictName(){Key="CN",Value="CHENNAI" },
@@ -85,7 +85,7 @@ namespace QUABETO.Beneficiary.Model
                 new DistrictName(){Key="VPM",Value="VILLUPURAM" },
                 new DistrictName(){Key="VN",Value="VIRUDHUNAGAR" }
             };
-            return questions;
+            return districts;
         }
     }
 }

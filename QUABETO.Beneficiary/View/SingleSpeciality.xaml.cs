@@ -16,21 +16,21 @@ namespace QUABETO.Beneficiary.View
 		{
 			InitializeComponent();
 
-            var SingleSpecialityViewModel = new SingleSpecialityViewModel();
-            BindingContext = SingleSpecialityViewModel;
+            var viewModel = new SingleSpecialityViewModel();
+            BindingContext = viewModel;
             // Each handler discards the Task from DisplayAlert, so the view model continues
             // without waiting for the alert to close.
-            SingleSpecialityViewModel.DisplayNoInternetExcepitonPrompt += () => DisplayAlert(Utils.AlertHeader, Utils.err_noconnection, "OK");
-            SingleSpecialityViewModel.DisplayNetworkTimeoutExceptionPrompt += () =>
+            viewModel.DisplayNoInternetExcepitonPrompt += () => DisplayAlert(Utils.AlertHeader, Utils.err_noconnection, "OK");
+            viewModel.DisplayNetworkTimeoutExceptionPrompt += () =>
                 DisplayAlert(Utils.AlertHeader, Utils.err_timeout, "OK");
 
-            SingleSpecialityViewModel.DisplayExceptionPrompt += () =>
+            viewModel.DisplayExceptionPrompt += () =>
              DisplayAlert(Utils.AlertHeader, Utils.err_exception, "OK");
-            SingleSpecialityViewModel.DisplaySearchEmptyPrompt += () =>
+            viewModel.DisplaySearchEmptyPrompt += () =>
          DisplayAlert(Utils.AlertHeader, "Enter Search inputs", "OK");
-            SingleSpecialityViewModel.DisplaySearchLengthPrompt += () =>
+            viewModel.DisplaySearchLengthPrompt += () =>
                 DisplayAlert(Utils.AlertHeader, "Please enter minimum 3 letters to search", "OK");
-            SingleSpecialityViewModel.DisplayNoDataPrompt += () =>
+            viewModel.DisplayNoDataPrompt += () =>
                     DisplayAlert(Utils.AlertHeader, "No data to display", "OK");
 
 

@@ -33,17 +33,17 @@ namespace QUABETO.Beneficiary.View
             // Security Ans
             mvm.DisplaySecurityAnswer += () => DisplayAlert(Utils.AlertHeader, "Enter Security Answer", "OK");
 
-            int selQText =0;
+            int selectedQuestionIndex =0;
             if (Application.Current.Resources.ContainsKey("SecQue"))
             {
                
                 // The stored value must be a boxed int; any other type makes this cast throw and
                 // stops the page from being built.
-                selQText = (int)Application.Current.Resources["SecQue"];
+                selectedQuestionIndex = (int)Application.Current.Resources["SecQue"];
             }
             // Runs after the binding context is set, so the index picks from the bound question
             // list. With no stored value it falls back to index 0, the first question.
-            ddlSecurityQuestion.SelectedIndex = selQText;
+            ddlSecurityQuestion.SelectedIndex = selectedQuestionIndex;
         }
 
         protected override bool OnBackButtonPressed()

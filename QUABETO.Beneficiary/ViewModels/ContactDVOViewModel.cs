@@ -68,7 +68,7 @@ namespace QUABETO.Beneficiary.ViewModels
             Items = new ObservableCollection<ContactBo>();
             // Loads once with an empty term when the page is created. This call skips the empty
             // and length checks in OnSubmit.
-            GetMemberData("");
+            GetContactData("");
             SubmitCommand = new Xamarin.Forms.Command(OnSubmit);
         }
         public void OnSubmit()
@@ -90,10 +90,10 @@ namespace QUABETO.Beneficiary.ViewModels
                 return;
             }
 
-            GetMemberData(_search);
+            GetContactData(_search);
         }
 
-        private void GetMemberData(string _search)
+        private void GetContactData(string _search)
         {
             IsBusy = true;
             // The request runs on a worker thread. IsBusy stays true until the main-thread
@@ -103,14 +103,14 @@ namespace QUABETO.Beneficiary.ViewModels
                 {
                     ContactModel cont = new ContactModel();
                     var _searchResult = await cont.GetDVO(_search);
-                    var objMembSearch = _searchResult;
+                    var contacts = _searchResult;
                     // Items is bound to the list view, so it is filled on the main thread.
                     Device.BeginInvokeOnMainThread(() => 
                     {
                         Items.Clear();
-                        if (objMembSearch != null && objMembSearch.Count > 0)
+                        if (contacts != null && contacts.Count > 0)
                         {
-                            foreach (ContactBo bo in objMembSearch)
+                            foreach (ContactBo bo in contacts)
                             {
                                 Items.Add(bo);
 

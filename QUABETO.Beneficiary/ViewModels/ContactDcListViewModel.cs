@@ -48,7 +48,7 @@ namespace QUABETO.Beneficiary.ViewModels
         {
             items = new ObservableCollection<ContactBo>();
             Items = new ObservableCollection<ContactBo>();
-            GetMemberData("");
+            GetContactData("");
             SubmitCommand = new Command(OnSubmit);
         }
 
@@ -67,29 +67,29 @@ namespace QUABETO.Beneficiary.ViewModels
                 DisplaySearchLengthPrompt();
                 return;
             }
-            GetMemberData(_search);
+            GetContactData(_search);
 
 
 
         }
 
-        private void GetMemberData(string _search)
+        private void GetContactData(string _search)
         {
             IsBusy = true;
             Task.Run(async () =>
             {
                 try
                 {
-                    var objMembSearch = await new ContactModel().GetDcList(_search);
+                    var contacts = await new ContactModel().GetDcList(_search);
 
                     Device.BeginInvokeOnMainThread(() => {
                         Items.Clear();
-                        if (objMembSearch != null)
+                        if (contacts != null)
                         {
 
-                                if (objMembSearch.Count > 0)
+                                if (contacts.Count > 0)
                                 {
-                                    foreach (ContactBo item in objMembSearch)
+                                    foreach (ContactBo item in contacts)
                                     {
                                         Items.Add(item);
                                     }

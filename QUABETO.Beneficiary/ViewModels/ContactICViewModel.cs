@@ -66,7 +66,7 @@ namespace QUABETO.Beneficiary.ViewModels
             items = new ObservableCollection<ContactBo>();
             Items = new ObservableCollection<ContactBo>();
               // The first load uses an empty term and bypasses the checks in OnSubmit.
-              GetMemberData("");
+              GetContactData("");
             SubmitCommand = new Xamarin.Forms.Command(OnSubmit);
         }
 
@@ -87,10 +87,10 @@ namespace QUABETO.Beneficiary.ViewModels
                 return;
             }
 
-                GetMemberData(_search);
+                GetContactData(_search);
         }
 
-        private void GetMemberData(string _search)
+        private void GetContactData(string _search)
         {
             IsBusy = true;
             // The fetch runs off the UI thread. IsBusy is reset either in the main-thread callback
@@ -100,14 +100,14 @@ namespace QUABETO.Beneficiary.ViewModels
                 {
                     ContactModel cont = new ContactModel();
                     var _searchResult = await cont.GetICList(_search);
-                    var objMembSearch = _searchResult;
+                    var contacts = _searchResult;
                     // The bound collection is updated only on the main thread.
                     Device.BeginInvokeOnMainThread(() => 
                     {
                         Items.Clear();
-                        if (objMembSearch != null && objMembSearch.Count > 0)
+                        if (contacts != null && contacts.Count > 0)
                         {
-                            foreach (ContactBo bo in objMembSearch)
+                            foreach (ContactBo bo in contacts)
                             {
                                 Items.Add(bo);
 

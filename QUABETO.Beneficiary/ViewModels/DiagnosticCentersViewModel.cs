@@ -49,7 +49,7 @@ namespace QUABETO.Beneficiary.ViewModels
                 {
                     _selecteddistrict = value;
                     // SelectedDistrict must not be null here, because its Key is read right away.
-                    GetMemberData(SelectedDistrict.Key, _search);
+                    GetCenterData(SelectedDistrict.Key, _search);
                 }
             }
         }
@@ -96,10 +96,10 @@ namespace QUABETO.Beneficiary.ViewModels
         {
             // Unlike the contact screens, this submit applies no empty or length check to the
             // search text.
-            GetMemberData(SelectedDistrict.Key, _search);
+            GetCenterData(SelectedDistrict.Key, _search);
         }
 
-        private void GetMemberData(string dist_code, string _search)
+        private void GetCenterData(string dist_code, string _search)
         {
             // The key "SD" means no district filter and is sent as an empty string. The key must
             // not be null.
@@ -118,15 +118,15 @@ namespace QUABETO.Beneficiary.ViewModels
                 {
                     ContactModel cont = new ContactModel();
                     var _searchResult = await cont.GetDiagnosticCenters(dist_code,_search);
-                    var objMembSearch = _searchResult;
+                    var centers = _searchResult;
                     // Results are added on the main thread because Items is bound to the list
                     // view.
                     Device.BeginInvokeOnMainThread(() => 
                     {
                         Items.Clear();
-                        if (objMembSearch != null && objMembSearch.Count > 0)
+                        if (centers != null && centers.Count > 0)
                         {
-                            foreach (DiagnosticCentersBO bo in objMembSearch)
+                            foreach (DiagnosticCentersBO bo in centers)
                             {
                                 Items.Add(bo);
 

@@ -52,16 +52,16 @@ namespace QUABETO.Beneficiary.ViewModels
                 Random random = new Random();
                 const string chars = "23456789ABCDEFGHJKLMNPQRSTUVWXYZ";
                 //Append the Characters.
-                StringBuilder cpthca = new StringBuilder();
+                StringBuilder captcha = new StringBuilder();
                 for (int i = 0; i < 4; i++)
                 {
                     // append the letters to captcha
-                    cpthca.Append(chars[random.Next(chars.Length)]);
+                    captcha.Append(chars[random.Next(chars.Length)]);
                 }
-                CreateCaptcha = cpthca.ToString();
+                CreateCaptcha = captcha.ToString();
                 if (!Xamarin.Forms.Application.Current.Resources.ContainsKey("MHRCaptcha"))
                 {
-                    Xamarin.Forms.Application.Current.Resources.Add("MHRCaptcha", cpthca.ToString());
+                    Xamarin.Forms.Application.Current.Resources.Add("MHRCaptcha", captcha.ToString());
                 }
             }
             catch
@@ -324,16 +324,16 @@ namespace QUABETO.Beneficiary.ViewModels
             Random random = new Random();
             const string chars = "23456789ABCDEFGHJKLMNPQRSTUVWXYZ";
             //Append the Characters.
-            StringBuilder cpthca = new StringBuilder();
+            StringBuilder captcha = new StringBuilder();
             for (int i = 0; i < 4; i++)
             {
                 // append the letters to captcha
-                cpthca.Append(chars[random.Next(chars.Length)]);
+                captcha.Append(chars[random.Next(chars.Length)]);
             }
-            CreateCaptcha = cpthca.ToString();
+            CreateCaptcha = captcha.ToString();
             if (!Xamarin.Forms.Application.Current.Resources.ContainsKey("MHRCaptcha"))
             {
-                Xamarin.Forms.Application.Current.Resources.Add("MHRCaptcha", cpthca.ToString());
+                Xamarin.Forms.Application.Current.Resources.Add("MHRCaptcha", captcha.ToString());
             }
         }
 
@@ -942,7 +942,7 @@ namespace QUABETO.Beneficiary.ViewModels
         {
             items = new ObservableCollection<ContactBo>();
             Items = new ObservableCollection<ContactBo>();
-            this.GetMemberData("");
+            this.GetContactData("");
 
             SubmitCommand = new Command(OnSubmit);
         }
@@ -1014,22 +1014,22 @@ namespace QUABETO.Beneficiary.ViewModels
         /// <summary>
         /// Function to Fetch the Speciality Information based on the "Entered" Search text.
         /// </summary>
-        private void GetMemberData(String _search)
+        private void GetContactData(String _search)
         {
             IsBusy = true;
             Task.Run(async () =>
             {
                 try
                 {
-                    List<ContactBo> objMembSearch = await new ContactModel().GetMultipleSpeciality(_search);
+                    List<ContactBo> contacts = await new ContactModel().GetMultipleSpeciality(_search);
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         Items.Clear();
-                        if (objMembSearch != null && objMembSearch.Count > 0)
+                        if (contacts != null && contacts.Count > 0)
                         {
-                            foreach (ContactBo name in objMembSearch)
+                            foreach (ContactBo contact in contacts)
                             {
-                                Items.Add(name);
+                                Items.Add(contact);
                             }
                         }
                         else
@@ -1090,7 +1090,7 @@ namespace QUABETO.Beneficiary.ViewModels
                     return;
                 }
             }
-            this.GetMemberData(_search);
+            this.GetContactData(_search);
         }
 
         #endregion "Function"

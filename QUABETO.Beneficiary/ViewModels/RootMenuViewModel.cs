@@ -16,13 +16,13 @@ namespace QUABETO.Beneficiary.ViewModels
             RootMenu = rootMenu;
             _expanded = expanded;
 
-            foreach (var items in rootMenu.SubMenus)
+            foreach (var subMenu in rootMenu.SubMenus)
             {
-                rootMenus.Add(new SubMenuViewModel(items));
+                subMenus.Add(new SubMenuViewModel(subMenu));
             }
 
             if (expanded)
-                AddRange(rootMenus,NotifyCollectionChangedAction.Add);
+                AddRange(subMenus,NotifyCollectionChangedAction.Add);
         }
 
         public RootMenuViewModel()
@@ -33,7 +33,7 @@ namespace QUABETO.Beneficiary.ViewModels
         /// <summary>
         /// Cache of all submenu view models; the visible list is copied from it on each expand.
         /// </summary>
-        ObservableRangeCollection<SubMenuViewModel> rootMenus = new ObservableRangeCollection<SubMenuViewModel>();
+        ObservableRangeCollection<SubMenuViewModel> subMenus = new ObservableRangeCollection<SubMenuViewModel>();
 
         bool _expanded;
         public bool Expanded
@@ -51,7 +51,7 @@ namespace QUABETO.Beneficiary.ViewModels
                     // the arrow in sync.
                     OnPropertyChanged(new PropertyChangedEventArgs(nameof(StateIcon)));
                     if (_expanded)
-                        AddRange(rootMenus,NotifyCollectionChangedAction.Add);
+                        AddRange(subMenus,NotifyCollectionChangedAction.Add);
                     else
                         Clear();
                 }

@@ -122,9 +122,9 @@ namespace QUABETO.Beneficiary.ViewModels
                 // taken here.
                 if (rootMenus != null && rootMenus.Count > 0)
                 {
-                    foreach (var items in rootMenus)
+                    foreach (var rootMenu in rootMenus)
                     {
-                        Items.Add(new RootMenuViewModel(items));
+                        Items.Add(new RootMenuViewModel(rootMenu));
                     }
                 }
                 else

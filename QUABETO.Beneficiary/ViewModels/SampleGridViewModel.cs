@@ -52,7 +52,7 @@ namespace QUABETO.Beneficiary.ViewModels
         {
             items = new ObservableCollection<ContactBo>();
             Items = new ObservableCollection<ContactBo>();
-            GetMemberData("");
+            GetContactData("");
 
             SubmitCommand = new Command(OnSubmit);
         }
@@ -77,26 +77,26 @@ namespace QUABETO.Beneficiary.ViewModels
                 }
 
             }
-            GetMemberData(_search);
+            GetContactData(_search);
 
         }
 
-        private void GetMemberData(string _search)
+        private void GetContactData(string _search)
         {
             Task.Run(async () =>
             {
                 try
                 {
                     ContactModel objConatct = new ContactModel();
-                    var objMembSearch = await objConatct.GetDPO(_search);
+                    var contacts = await objConatct.GetDPO(_search);
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         Items.Clear();
-                        if (objMembSearch != null)
+                        if (contacts != null)
                         {
-                            if (objMembSearch.Count > 0)
+                            if (contacts.Count > 0)
                             {
-                                foreach (ContactBo obj in objMembSearch)
+                                foreach (ContactBo obj in contacts)
                                 {
                                     Items.Add(obj);
                                 }

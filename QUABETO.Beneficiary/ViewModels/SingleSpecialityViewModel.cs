@@ -33,7 +33,7 @@ namespace QUABETO.Beneficiary.ViewModels
             this.Items = new ObservableCollection<ContactBo>();
             // An empty search runs on construction, so results load before the user submits
             // anything.
-            GetMemberData(string.Empty);
+            GetContactData(string.Empty);
             SubmitCommand = new Command(OnSubmit);
         }
 
@@ -91,10 +91,10 @@ namespace QUABETO.Beneficiary.ViewModels
                 DisplaySearchLengthPrompt();
                 return;
             }
-            GetMemberData(this._search);
+            GetContactData(this._search);
         }
 
-        private void GetMemberData(string _search)
+        private void GetContactData(string _search)
         {
             IsBusy = true;
             Task.Run(async () => {
@@ -102,15 +102,15 @@ namespace QUABETO.Beneficiary.ViewModels
                 {
                     #region Set members
                     ContactModel mod = new ContactModel();
-                    List<ContactBo> objMembSearch = await mod.GetSingleSpeciality(_search);
+                    List<ContactBo> contacts = await mod.GetSingleSpeciality(_search);
                     // The results are added on the main thread because Items raises
                     // collection-change notifications. IsBusy is cleared here, after the items are
                     // in.
                     Device.BeginInvokeOnMainThread(() => {
                                 Items.Clear();
-                                if (objMembSearch != null && objMembSearch.Count > 0)
+                                if (contacts != null && contacts.Count > 0)
                                 {
-                                    foreach (ContactBo item in objMembSearch)
+                                    foreach (ContactBo item in contacts)
                                     {
                                         Items.Add(item);
                                     }
