@@ -72,10 +72,7 @@ namespace QUABETO.Beneficiary
 		{
 			Device.BeginInvokeOnMainThread(() =>
 			{
-				var item = new RootPage("");
-				Application.Current.MainPage = item;
-
-
+				Application.Current.MainPage = new RootPage("");
 			});
 			// Returning true cancels the default back navigation; MainPage is replaced with a new
 			// root page instead.

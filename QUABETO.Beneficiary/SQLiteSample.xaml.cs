@@ -135,14 +135,6 @@ namespace QUABETO.Beneficiary
                 try
                 {
                     var loginData = new LoginData();
-                    var obj = new SignedIn()
-                    {
-                        ID = 1,
-                        UserName = txtUserName.Text,
-                        Password = txtPassword.Text,
-                        UserSigned = 0
-                    };
-
                     var SignedInUser = await loginData.GetItem();
                     if (SignedInUser != null)
                         Device.BeginInvokeOnMainThread(() => {

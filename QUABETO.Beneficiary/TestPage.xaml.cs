@@ -39,8 +39,7 @@ namespace QUABETO.Beneficiary
             {
                 // Returning true stops the default back navigation; the main page is replaced
                 // instead.
-                RootPage rootpage = new RootPage("");
-                Application.Current.MainPage = rootpage;
+                Application.Current.MainPage = new RootPage("");
             });
             return true;
         }

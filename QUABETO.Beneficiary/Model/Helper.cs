@@ -27,10 +27,7 @@ namespace QUABETO.Beneficiary.Model
         public string EncryptPassword(string password)
         {
             Encrypt.FE_Symmetric encrypt = new Encrypt.FE_Symmetric();
-            string encryptionKey = password;
-            string password1 = password;
-            return encrypt.EncryptData(encryptionKey, password1);
-            
+            return encrypt.EncryptData(password, password);
         }
 
         public static List<SecuirtyQuestion> getSecurityQuestions()

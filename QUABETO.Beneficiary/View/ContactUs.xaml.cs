@@ -12,10 +12,8 @@ namespace QUABETO.Beneficiary.View
         {
             InitializeComponent();
 
-            ContactUsViewModel vm = new ContactUsViewModel();
-
             // Supplies the language commands and visibility flags bound in XAML.
-            BindingContext = vm;
+            BindingContext = new ContactUsViewModel();
         }
 
         protected override bool OnBackButtonPressed()

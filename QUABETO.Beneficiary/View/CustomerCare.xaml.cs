@@ -11,8 +11,7 @@ namespace QUABETO.Beneficiary.View
         {
             InitializeComponent();
 
-            var contactViewModel = new CustomerCareViewModel();
-            BindingContext = contactViewModel;
+            BindingContext = new CustomerCareViewModel();
         }
 
         /// <summary>

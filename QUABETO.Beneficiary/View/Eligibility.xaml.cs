@@ -9,9 +9,8 @@ namespace QUABETO.Beneficiary.View {
 		public Eligibility ()
 		{
 			InitializeComponent ();
-            EligibilityViewModel vm = new EligibilityViewModel();
             // Supplies the language commands, IsBusy and visibility flags the XAML binds to.
-            BindingContext = vm;
+            BindingContext = new EligibilityViewModel();
         }
         protected override bool OnBackButtonPressed()
         {

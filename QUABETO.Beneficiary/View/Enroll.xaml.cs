@@ -10,8 +10,7 @@ namespace QUABETO.Beneficiary.View
         public Enroll()
         {
             InitializeComponent();
-            EnrollViewModel abc = new EnrollViewModel();
-            this.BindingContext = abc;
+            this.BindingContext = new EnrollViewModel();
         }
 
         protected override bool OnBackButtonPressed()

@@ -14,8 +14,7 @@ namespace QUABETO.Beneficiary.View
 
             // The view model gets this page's Navigation, so the icon commands can push pages onto
             // this stack.
-            IndexViewModel _placesNavigationViewModel = new IndexViewModel(Navigation);
-            BindingContext = _placesNavigationViewModel;
+            BindingContext = new IndexViewModel(Navigation);
         }
     }
 }

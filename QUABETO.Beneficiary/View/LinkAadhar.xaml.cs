@@ -10,9 +10,8 @@ namespace QUABETO.Beneficiary.View
         public LinkAadhar()
         {
             InitializeComponent();
-            var viewModel = new LinkAadharViewModel();
             // XAML bindings for the language taps, spinner and step visibility read this.
-            BindingContext = viewModel;
+            BindingContext = new LinkAadharViewModel();
         }
     }
 }

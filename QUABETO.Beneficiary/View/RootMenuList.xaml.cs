@@ -15,10 +15,9 @@ namespace QUABETO.Beneficiary.View
         public RootMenuList ()
         {
             InitializeComponent ();
-            var viewModel = new RootMenusGroupViewModel();
             // The view model becomes the BindingContext, so the XAML bindings for Items, IsBusy
             // and the refresh commands resolve against it.
-            this.ViewModel = viewModel;
+            this.ViewModel = new RootMenusGroupViewModel();
             ListView = menusList;
         }
         private RootMenusGroupViewModel ViewModel

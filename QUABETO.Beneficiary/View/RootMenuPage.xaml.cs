@@ -19,8 +19,7 @@ namespace QUABETO.Beneficiary.View
             // itself.
             if (string.IsNullOrEmpty(RootPageName))
             {
-                var page = new NavigationPage(new MainHome());
-                Detail = page;
+                Detail = new NavigationPage(new MainHome());
             }
         }    
 
@@ -39,64 +38,49 @@ namespace QUABETO.Beneficiary.View
             // Each TypeID opens a new page in a fresh NavigationPage, dropping the previous detail
             // stack; an unknown TypeID changes nothing but still closes the menu.
             if(subMenu.TypeID==71){//Home
-                var page = new NavigationPage(new MainHome());
-                Detail = page;
+                Detail = new NavigationPage(new MainHome());
             }
             if (subMenu.TypeID == 11) {// Member Search
-                var page = new NavigationPage(new MemberSearch());
-                Detail = page;
+                Detail = new NavigationPage(new MemberSearch());
             }
             if (subMenu.TypeID == 12) {// Member Download
-                var page = new NavigationPage(new MHRDownload());
-                Detail = page;
+                Detail = new NavigationPage(new MHRDownload());
             }
             if (subMenu.TypeID == 13) {// Eligibility
-                var page = new NavigationPage(new Eligibility());
-                Detail = page;
+                Detail = new NavigationPage(new Eligibility());
             }
             if (subMenu.TypeID == 14) {// Enroll
-                var page = new NavigationPage(new Enroll());
-                Detail = page;
+                Detail = new NavigationPage(new Enroll());
             }
             if (subMenu.TypeID == 15) {// Link Aadhaar
-                var page = new NavigationPage(new LinkAadhar());
-                Detail = page;
+                Detail = new NavigationPage(new LinkAadhar());
             }
             if (subMenu.TypeID == 22) {// Grade Legend
-                var page = new NavigationPage(new GradeLegend());
-                Detail = page;
+                Detail = new NavigationPage(new GradeLegend());
             }
             if (subMenu.TypeID == 23) {// Single Speciality Hospital
-                var page = new NavigationPage(new SingleSpeciality());
-                Detail = page;
+                Detail = new NavigationPage(new SingleSpeciality());
             }
             if (subMenu.TypeID == 24) {// Multi-Speciality Hospital
-                var page = new NavigationPage(new MultipleSpeciality());
-                Detail = page;
+                Detail = new NavigationPage(new MultipleSpeciality());
             }
             if (subMenu.TypeID == 25) {// Diagnostic Centers
-                var page = new NavigationPage(new DiagnosticCenters());
-                Detail = page;
+                Detail = new NavigationPage(new DiagnosticCenters());
             }
             if (subMenu.TypeID == 31) {// iCentre
-                var page = new NavigationPage(new ContactIC());
-                Detail = page;
+                Detail = new NavigationPage(new ContactIC());
             }
             if (subMenu.TypeID == 32) {// District Programme Officers
-                var page = new NavigationPage(new ContactDPO());
-                Detail = page;
+                Detail = new NavigationPage(new ContactDPO());
             }
             if (subMenu.TypeID == 33) {// District Collectors
-                var page = new NavigationPage(new ContactDcList());
-                Detail = page;
+                Detail = new NavigationPage(new ContactDcList());
             }
             if (subMenu.TypeID == 34) {// District Medical Officers
-                var page = new NavigationPage(new ContactDMO());
-                Detail = page;
+                Detail = new NavigationPage(new ContactDMO());
             }
             if (subMenu.TypeID == 35) {// District Vigilance Officers
-                var page = new NavigationPage(new ContactDVO());
-                Detail = page;
+                Detail = new NavigationPage(new ContactDVO());
             }
             if (subMenu.TypeID == 72) {// Logout    
                 // Stored login rows are deleted before the UserID resource is removed, so nothing
@@ -114,12 +98,10 @@ namespace QUABETO.Beneficiary.View
             }
 
             if (subMenu.TypeID == 41) {// User Profile
-                var page = new NavigationPage(new UserProfile());
-                Detail = page;
+                Detail = new NavigationPage(new UserProfile());
             }
             if (subMenu.TypeID == 42) {// Change Password
-                var page = new NavigationPage(new ChangePassword());
-                Detail = page;
+                Detail = new NavigationPage(new ChangePassword());
             }
 
             // Closing the drawer and clearing the selection lets the same entry be tapped again

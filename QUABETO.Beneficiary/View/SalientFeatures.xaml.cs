@@ -10,9 +10,8 @@ namespace QUABETO.Beneficiary.View
 		public SalientFeatures ()
 		{
 			InitializeComponent ();
-            SalientFeaturesViewModel viewModel = new SalientFeaturesViewModel();
             // The XAML's Tamil/English tap commands and visibility flags bind to this view model.
-            BindingContext = viewModel;
+            BindingContext = new SalientFeaturesViewModel();
         }
         #region OnBackButtonPressed
         protected override bool OnBackButtonPressed()

@@ -73,7 +73,6 @@ namespace QUABETO.Beneficiary.ViewModels
         }
         public void OnSubmit()
         {
-            Model.Helper obj = new Helper();
             // A null, empty or all-space term shows a prompt and sends no request.
             if (string.IsNullOrWhiteSpace(_search))
             {
@@ -102,8 +101,7 @@ namespace QUABETO.Beneficiary.ViewModels
                 try
                 {
                     ContactModel cont = new ContactModel();
-                    var _searchResult = await cont.GetDVO(_search);
-                    var contacts = _searchResult;
+                    var contacts = await cont.GetDVO(_search);
                     // Items is bound to the list view, so it is filled on the main thread.
                     Device.BeginInvokeOnMainThread(() => 
                     {

@@ -55,7 +55,6 @@ namespace QUABETO.Beneficiary.ViewModels
         public void OnSubmit()
         {
 
-            Helper objHelper = new Helper();
             if (string.IsNullOrWhiteSpace(_search))
             {
                 DisplaySearchEmptyPrompt();

@@ -72,7 +72,6 @@ namespace QUABETO.Beneficiary.ViewModels
 
         public void OnSubmit()
         {
-            Model.Helper obj = new Helper();
             // A null, empty or all-space term only prompts and makes no request.
             if (string.IsNullOrWhiteSpace(_search))
             {
@@ -99,8 +98,7 @@ namespace QUABETO.Beneficiary.ViewModels
                 try
                 {
                     ContactModel cont = new ContactModel();
-                    var _searchResult = await cont.GetICList(_search);
-                    var contacts = _searchResult;
+                    var contacts = await cont.GetICList(_search);
                     // The bound collection is updated only on the main thread.
                     Device.BeginInvokeOnMainThread(() => 
                     {

@@ -117,8 +117,7 @@ namespace QUABETO.Beneficiary.ViewModels
                 try
                 {
                     ContactModel cont = new ContactModel();
-                    var _searchResult = await cont.GetDiagnosticCenters(dist_code,_search);
-                    var centers = _searchResult;
+                    var centers = await cont.GetDiagnosticCenters(dist_code,_search);
                     // Results are added on the main thread because Items is bound to the list
                     // view.
                     Device.BeginInvokeOnMainThread(() => 

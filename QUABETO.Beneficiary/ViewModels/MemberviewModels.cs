@@ -428,7 +428,7 @@ namespace QUABETO.Beneficiary.ViewModels
                     }
                     if (!Xamarin.Forms.Application.Current.Resources.ContainsKey("MHROTP"))
                     {
-                        Xamarin.Forms.Application.Current.Resources.Add("MHROTP", otp.ToString());
+                        Xamarin.Forms.Application.Current.Resources.Add("MHROTP", otp);
                     }
                     IsEnable = false;
                     IsEnable1 = true;
@@ -438,7 +438,7 @@ namespace QUABETO.Beneficiary.ViewModels
                         try
                         {
                             MHRDownloadModel objMHR = new MHRDownloadModel();
-                            List<SmsBO> ContentPart = await objMHR.getSMSContent("MHR", "DOWNLOAD", "MOBILE", _urn, otp.ToString(), _MobileNo);
+                            List<SmsBO> ContentPart = await objMHR.getSMSContent("MHR", "DOWNLOAD", "MOBILE", _urn, otp, _MobileNo);
                             if (ContentPart != null && ContentPart.Count > 0)
                             {
                                 foreach (SmsBO smsData in ContentPart)
@@ -1071,9 +1071,6 @@ namespace QUABETO.Beneficiary.ViewModels
 
         public void OnSubmit()
         {
-            //Create an Instance for the Helper Class to Access the Functions, Initializations and Property
-            Helper Hlpr = new Helper();
-
             if (string.IsNullOrWhiteSpace(_search))
             {
                 //Function for the 'Entered Search is Nothing'

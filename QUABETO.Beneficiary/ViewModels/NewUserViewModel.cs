@@ -275,12 +275,10 @@ namespace QUABETO.Beneficiary.ViewModels
             }
             Task.Run(async () =>
              {
-                 UserBO UserStatusRecord;
                  try
                  {
                      LoginModel objLoginModel = new LoginModel();
-                     UserStatusRecord = await objLoginModel.GetUserProfile(_mobileNo);
-                     var result = UserStatusRecord;
+                     UserBO result = await objLoginModel.GetUserProfile(_mobileNo);
                      Device.BeginInvokeOnMainThread(async () =>
                      {
                          if (result.IsUserExist == true)
@@ -321,10 +319,10 @@ namespace QUABETO.Beneficiary.ViewModels
                                  Create("https://alerts.solutionsinfini.com/api/v4/?method=sms&api_key=YOUR_API_KEY&to=" + _mobileNo + "&sender=SENDID&message=" + System.Web.HttpUtility.UrlEncode(strSMSText) + "&unicode=1");
                                  // The gateway is awaited, so the main thread is free until it answers.
                                  using (System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)await request.GetResponseAsync())
-                                 using (System.IO.Stream s = (System.IO.Stream)response.GetResponseStream())
+                                 using (System.IO.Stream s = response.GetResponseStream())
                                  using (System.IO.StreamReader readStream = new System.IO.StreamReader(s))
                                  {
-                                     string sReturnString = await readStream.ReadLineAsync();
+                                     await readStream.ReadLineAsync();
                                  }
                              }
                              catch (Exception exSMS)
@@ -431,14 +429,12 @@ namespace QUABETO.Beneficiary.ViewModels
         {
             Task.Run(async () =>
             {
-                string strResult;
                 try
                 {
 
                     LoginModel objLoginModel = new LoginModel();
-                    strResult = await objLoginModel.CreateUser(_mobileNo, _username, _password, _mobileNo, _email, _securityQues.Value,
+                    string result = await objLoginModel.CreateUser(_mobileNo, _username, _password, _mobileNo, _email, _securityQues.Value,
                         _securityAns);
-                    var result = strResult;
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         if (result != null)

@@ -61,8 +61,6 @@ namespace QUABETO.Beneficiary.ViewModels
         /// </summary>
         public void OnSubmit()
         {
-            Helper objhelper = new Helper();
-
             if (string.IsNullOrWhiteSpace(_search))
             {
                 DisplaySearchEmptyPrompt();

@@ -78,7 +78,6 @@ namespace QUABETO.Beneficiary.ViewModels
    
         public void OnSubmit()
         {
-            Helper helper = new Helper();
             if(string.IsNullOrWhiteSpace(this._search))
             {
                 DisplaySearchEmptyPrompt();
