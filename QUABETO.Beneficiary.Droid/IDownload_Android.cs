@@ -91,9 +91,8 @@ namespace QUABETO.Beneficiary.Droid
                         flags[0] = false;
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string errorMessage = ex.ToString();
                     flags[1] = true;
                     // A body cut off while copying leaves no partial file to be reused later.
                     if (fstream != null)
@@ -234,9 +233,8 @@ namespace QUABETO.Beneficiary.Droid
                 status = true;
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string errorMessage = ex.ToString();
                 Toast.MakeText(Xamarin.Forms.Forms.Context, "No Application Available to View PDF", ToastLength.Short).Show();
             }
             return status;

@@ -53,8 +53,7 @@ namespace QUABETO.Beneficiary.Droid
             }
 
             // Opened ReadWrite without Create, so the file must already exist from the copy above.
-            var conn = new SQLiteAsyncConnection(path, SQLiteOpenFlags.ReadWrite, true);
-            return conn;
+            return new SQLiteAsyncConnection(path, SQLiteOpenFlags.ReadWrite, true);
         }
 
         /// <summary>
@@ -83,7 +82,7 @@ namespace QUABETO.Beneficiary.Droid
         {
             try
             {
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+                if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.M)
                 {
                     string[] storagePermissions = new string[]
                     {
@@ -94,7 +93,6 @@ namespace QUABETO.Beneficiary.Droid
                         Android.Manifest.Permission.ReadExternalStorage
                     };
                     Android.App.Activity activity = Xamarin.Forms.Forms.Context as Android.App.Activity;
-                    int count = 0;
                     List<string> _lstStringPermission = new List<string>();
                     foreach (string permm in storagePermissions)
                     {
@@ -103,7 +101,6 @@ namespace QUABETO.Beneficiary.Droid
                         if (ContextCompat.CheckSelfPermission(activity, permm) != Android.Content.PM.Permission.Granted)
                         {
                             _lstStringPermission.Add(permm);
-                            count++;
                         }
                     }
 
