@@ -14,7 +14,7 @@ namespace QUABETO.Beneficiary.View
 		{
 			InitializeComponent ();
 		}
-		private void btnGenerateOTP_Clicked(object sender, EventArgs e)
+		private async void btnGenerateOTP_Clicked(object sender, EventArgs e)
         {
             string chars = "1234567890";
             int count = 6;
@@ -34,6 +34,22 @@ namespace QUABETO.Beneficiary.View
                     while (otp.IndexOf(x) != -1);
                     otp += x;
                 }
+            }
+            try
+            {
+                System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.
+                Create("https://alerts.solutionsinfini.com/api/v4/?method=sms&api_key=YOUR_API_KEY&to=" + txtMobileNo.Text + "&sender=SENDID&message=" + System.Web.HttpUtility.UrlEncode("The otp for mobile app :  " + otp) + "&unicode=1");
+                using (System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)await request.GetResponseAsync())
+                using (System.IO.StreamReader readStream = new System.IO.StreamReader(response.GetResponseStream()))
+                {
+                    await readStream.ReadLineAsync();
+                }
+            }
+            catch (Exception)
+            {
+                // The code never reached the user: nothing is stored, and the OTP fields stay hidden.
+                await DisplayAlert(Utils.AlertHeader, Utils.err_exception, "OK");
+                return;
             }
             Application.Current.Resources["OTP"] = otp;
             //Enabling visibility of OTP button after click generateOTP button.

@@ -357,10 +357,15 @@ namespace Beneficiary.Tests
         }
 
         [Fact]
-        public void Registration_opens_the_shell_with_the_stored_otp_only()
+        public void Registration_opens_the_shell_with_the_otp_sent_to_the_mobile_only()
         {
             var device = new TestDevice();
             device.Do("open Registration");
+            device.Tap("(Generate OTP)");
+            Assert.Equal(Utils.err_exception, device.Alert());
+            Assert.DoesNotContain("Enter OTP", device.Screen);
+
+            device.Do("type " + (device.Number("(Generate OTP)") - 1) + " 9123400003");
             device.Tap("(Generate OTP)");
             Assert.Contains("Enter OTP", device.Screen);
 
@@ -368,7 +373,7 @@ namespace Beneficiary.Tests
             device.Tap("(Verify OTP)");
             Assert.Equal("Invalid OTP", device.Alert());
 
-            device.Do("type " + (device.Number("(Verify OTP)") - 1) + " " + Application.Current.Resources["OTP"]);
+            device.Do("type " + (device.Number("(Verify OTP)") - 1) + " " + TestDevice.LastSms("9123400003"));
             device.Tap("(Verify OTP)");
             Assert.IsType<RootPage>(Application.Current.MainPage);
         }

@@ -55,7 +55,7 @@ namespace Beneficiary.Tests
         /// <summary>The last OTP that the server delivered by SMS to that mobile.</summary>
         public static string LastSms(string mobile)
         {
-            return Regex.Matches(Output, "SMS to " + mobile + ": .*?(\\d{4})\\s*$", RegexOptions.Multiline).Last().Groups[1].Value;
+            return Regex.Matches(Output, "SMS to " + mobile + ": .*?(\\d{4,})\\s*$", RegexOptions.Multiline).Last().Groups[1].Value;
         }
 
         /// <summary>A command of the user, who sees the screen before giving it.</summary>
