@@ -26,6 +26,20 @@ namespace QUABETO.Beneficiary
         public int PostTimeOut = 30;
         private int RepeatCount = 2;
 
+        /// <summary>Sends a text message to a mobile through the SMS gateway; throws when the gateway refuses it.</summary>
+        public static async Task SendSms(string mobile, string message)
+        {
+            System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.
+            Create("https://alerts.solutionsinfini.com/api/v4/?method=sms&api_key=YOUR_API_KEY&to=" + mobile + "&sender=SENDID&message=" + System.Web.HttpUtility.UrlEncode(message) + "&unicode=1");
+            // The gateway is awaited, so the main thread is free until it answers.
+            using (System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)await request.GetResponseAsync())
+            using (System.IO.Stream s = response.GetResponseStream())
+            using (System.IO.StreamReader readStream = new System.IO.StreamReader(s))
+            {
+                await readStream.ReadLineAsync();
+            }
+        }
+
         public async Task<string> HttpRequestResponse(string url)
         {
             int count = 1;

@@ -37,13 +37,7 @@ namespace QUABETO.Beneficiary.View
             }
             try
             {
-                System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.
-                Create("https://alerts.solutionsinfini.com/api/v4/?method=sms&api_key=YOUR_API_KEY&to=" + txtMobileNo.Text + "&sender=SENDID&message=" + System.Web.HttpUtility.UrlEncode("The otp for mobile app :  " + otp) + "&unicode=1");
-                using (System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)await request.GetResponseAsync())
-                using (System.IO.StreamReader readStream = new System.IO.StreamReader(response.GetResponseStream()))
-                {
-                    await readStream.ReadLineAsync();
-                }
+                await Utils.SendSms(txtMobileNo.Text, "The otp for mobile app :  " + otp);
             }
             catch (Exception)
             {

@@ -315,15 +315,7 @@ namespace QUABETO.Beneficiary.ViewModels
                              string strSMSText = "The otp for mobile app" + " :  " + strOTP;
                              try
                              {
-                                 System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.
-                                 Create("https://alerts.solutionsinfini.com/api/v4/?method=sms&api_key=YOUR_API_KEY&to=" + _mobileNo + "&sender=SENDID&message=" + System.Web.HttpUtility.UrlEncode(strSMSText) + "&unicode=1");
-                                 // The gateway is awaited, so the main thread is free until it answers.
-                                 using (System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)await request.GetResponseAsync())
-                                 using (System.IO.Stream s = response.GetResponseStream())
-                                 using (System.IO.StreamReader readStream = new System.IO.StreamReader(s))
-                                 {
-                                     await readStream.ReadLineAsync();
-                                 }
+                                 await Utils.SendSms(_mobileNo, strSMSText);
                              }
                              catch (Exception exSMS)
                              {
